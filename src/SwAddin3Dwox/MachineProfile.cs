@@ -391,7 +391,7 @@ namespace SwAddin3Dwox
                 {
                     SetProfileData(extruder_count, profile_data, min_value, max_value);
                 }
-                else if (string.Compare(target_string, 0, "cooling_contorl_enabled", 0, "cooling_contorl_enabled".Length, false) == 0)
+                else if (string.Compare(target_string, 0, "cooling_control_enabled", 0, "cooling_control_enabled".Length, false) == 0)
                 {
                     SetProfileData(cooling_control_enabled, profile_data, min_value, max_value);
                 }
@@ -551,7 +551,7 @@ namespace SwAddin3Dwox
                 writer.WriteLine("thumbnail_image_width(pixel): {0}", thumbnail_image_width.value.ToString("G", System.Globalization.CultureInfo.InvariantCulture));
                 writer.WriteLine("thumbnail_image_height(pixel): {0}", thumbnail_image_height.value.ToString("G", System.Globalization.CultureInfo.InvariantCulture));
 
-                writer.WriteLine("company(0=Cylarel, 1=Pelratec, 2=AlneTor): {0}", company_code.value.ToString("G", System.Globalization.CultureInfo.InvariantCulture));
+                writer.WriteLine("company(0=Cylarel,1=Pelratec,2=AlneTor): {0}", company_code.value.ToString("G", System.Globalization.CultureInfo.InvariantCulture));
                 writer.WriteLine("has_web_camera(0=False,1=True): {0}", has_web_camera.value.ToString("G", System.Globalization.CultureInfo.InvariantCulture));
                 writer.WriteLine("gcode_flavor(0=REPRAP,1=ULTIGCODE,2=MAKERBOT,3=BFB,4=MACH3,5=VOLUMATRIC): {0}", gcode_flavor.value.ToString("G", System.Globalization.CultureInfo.InvariantCulture));
 

@@ -39,7 +39,7 @@ namespace SwAddin3Dwox
         
         public bool isUniform = true;
         
-        public System.Type gcodeViewerType = System.Type.GetTypeFromProgID("GCodeViewer64.GCodeViewer64");
+        public System.Type gcodeViewerType = typeof(GCodeViewer64);
 
         public PrintHandler(SwAddin addin, IPropertyManagerPage2 pmp)
         {
@@ -148,27 +148,27 @@ namespace SwAddin3Dwox
                 // fill pattern unchanged. This rule holds for the support and adhesion combos too.
                 if (item == 0)
                 {
-                    userAddin.a_sliceProfile.fill_pattern.value = (double)SliceProfileManipulator.fillPatternEnum.Rectilinear;
+                    userAddin.a_sliceProfile.fill_pattern.value = (double)INFILL_PATTERN.AUTOMATIC;
                 }
                 else if (item == 1)
                 {
-                    userAddin.a_sliceProfile.fill_pattern.value = (double)SliceProfileManipulator.fillPatternEnum.gWall;
+                    userAddin.a_sliceProfile.fill_pattern.value = (double)INFILL_PATTERN.GRID;
                 }
                 else if (item == 2)
                 {
-                    userAddin.a_sliceProfile.fill_pattern.value = (double)SliceProfileManipulator.fillPatternEnum.gGrid;
+                    userAddin.a_sliceProfile.fill_pattern.value = (double)INFILL_PATTERN.LINE;
                 }
                 else if (item == 3)
                 {
-                    userAddin.a_sliceProfile.fill_pattern.value = (double)SliceProfileManipulator.fillPatternEnum.Honeycomb;
+                    userAddin.a_sliceProfile.fill_pattern.value = (double)INFILL_PATTERN.CONCENTRIC;
                 }
                 else if (item == 4)
                 {
-                    userAddin.a_sliceProfile.fill_pattern.value = (double)SliceProfileManipulator.fillPatternEnum.gTriFill;
+                    userAddin.a_sliceProfile.fill_pattern.value = (double)INFILL_PATTERN.CRYSTAL_1;
                 }
                 else if (item == 5)
                 {
-                    userAddin.a_sliceProfile.fill_pattern.value = (double)SliceProfileManipulator.fillPatternEnum.gBrick;
+                    userAddin.a_sliceProfile.fill_pattern.value = (double)INFILL_PATTERN.CRYSTAL_2;
                 }
             }
 
@@ -179,45 +179,45 @@ namespace SwAddin3Dwox
                 // tab's support choice stays in its own profile.
                 if(item == 0)
                 {
-                    userAddin.sliceProfile.support.value = (double)SliceProfileManipulator.supportTypeEnum.None;
+                    userAddin.sliceProfile.support.value = (double)SUPPORT_GENERATION_TYPE.NONE;
                 }
                 else if(item == 1)
                 {
-                    userAddin.sliceProfile.support.value = (double)SliceProfileManipulator.supportTypeEnum.Touching_Buildplate;
+                    userAddin.sliceProfile.support.value = (double)SUPPORT_GENERATION_TYPE.TOUCHING_BUIDPLATE;
                 }
                 else if(item == 2)
                 {
-                    userAddin.sliceProfile.support.value = (double)SliceProfileManipulator.supportTypeEnum.Everywhere;
+                    userAddin.sliceProfile.support.value = (double)SUPPORT_GENERATION_TYPE.EVERYWHERE;
                 }
             }
             else if (id == 2114)
             {
                 if (item == 0)
                 {
-                    userAddin.a_sliceProfile.support.value = (double)SliceProfileManipulator.supportTypeEnum.None;
+                    userAddin.a_sliceProfile.support.value = (double)SUPPORT_GENERATION_TYPE.NONE;
                 }
                 else if (item == 1)
                 {
-                    userAddin.a_sliceProfile.support.value = (double)SliceProfileManipulator.supportTypeEnum.Touching_Buildplate;
+                    userAddin.a_sliceProfile.support.value = (double)SUPPORT_GENERATION_TYPE.TOUCHING_BUIDPLATE;
                 }
                 else if (item == 2)
                 {
-                    userAddin.a_sliceProfile.support.value = (double)SliceProfileManipulator.supportTypeEnum.Everywhere;
+                    userAddin.a_sliceProfile.support.value = (double)SUPPORT_GENERATION_TYPE.EVERYWHERE;
                 }
             }
             else if (id == 2137)
             {
                 if (item == 0)
                 {
-                    userAddin.a_sliceProfile.platform_adhesion.value = (double)SliceProfileManipulator.platformAdhesionTypeEnum.None;
+                    userAddin.a_sliceProfile.platform_adhesion.value = (double)PLATFORM_ADHESION.NONE;
                 }
                 else if (item == 1)
                 {
-                    userAddin.a_sliceProfile.platform_adhesion.value = (double)SliceProfileManipulator.platformAdhesionTypeEnum.Brim;
+                    userAddin.a_sliceProfile.platform_adhesion.value = (double)PLATFORM_ADHESION.BRIM;
                 }
                 else if (item == 2)
                 {
-                    userAddin.a_sliceProfile.platform_adhesion.value = (double)SliceProfileManipulator.platformAdhesionTypeEnum.Raft;
+                    userAddin.a_sliceProfile.platform_adhesion.value = (double)PLATFORM_ADHESION.RAFT;
                 }
             }
         }
@@ -234,6 +234,34 @@ namespace SwAddin3Dwox
         {
             Process.Start(userAddin.currentPath + "\\help\\help.html");
             return true;
+        }
+
+        public void OnButtonPress(int id)
+        {
+            // PREVIEW slices and shows the result in the G-code viewer, whose Print sends the
+            // sliced file and whose Save exports it.
+            if (id == PrintPMP.previewButtonID || id == PrintPMP.a_previewButtonID)
+            {
+                if (Slice())
+                {
+                    if (gcodeViewer != null && !gcodeViewer.IsDisposed)
+                        gcodeViewer.Close();
+                    gcodeViewerObject = System.Activator.CreateInstance(gcodeViewerType);
+                    gcodeViewer = (GCodeViewer64)gcodeViewerObject;
+                    gcodeViewer.printButton += GcodePrint;
+                    gcodeViewer.saveButton += exportGcode;
+                    gcodeViewer.LoadGcodeFile(userAddin.saveFileWithoutExtension + ".gcode");
+                    gcodeViewer.Show();
+                }
+            }
+            else if (id == PrintPMP.printButtonID || id == PrintPMP.a_printButtonID)
+            {
+                GoPrint(true);
+            }
+            else if (id == PrintPMP.a_resetButtonID)
+            {
+                m_PMP.SetProfileValueByMaterial(m_PMP.a_materialValue.CurrentSelection, 1);
+            }
         }
 
         public void OnListboxSelectionChanged(int id, int item)

@@ -23,10 +23,10 @@ namespace SwAddin3Dwox
 
         private string[] printers;
 
-        public int mode = (int)PrintInterface.MODE.EASY;
+        public int mode = (int)MODE.EASY;
         private const double pi = 3.141592653589793;
 
-        public int easy_mode = (int)PrintInterface.EASYMODE.NORMAL;
+        public int easy_mode = (int)EASY_MODE.NORMAL;
 
         #region UI components
         public PropertyManagerPageTab easyModeTab;
@@ -844,22 +844,22 @@ namespace SwAddin3Dwox
         {
             this.UpdateMaterialValueItems();
 
-            if (this.mode == (int)PrintInterface.MODE.EASY)
+            if (this.mode == (int)MODE.EASY)
             {
                 // easy mode sync
                 switch (this.easy_mode)
                 {
-                    case (int)PrintInterface.EASYMODE.FINE:
+                    case (int)EASY_MODE.FINE:
                         this.FineModeValue.Checked = true;
                         this.NormalModeValue.Checked = false;
                         this.FastModeValue.Checked = false;
                         break;
-                    case (int)PrintInterface.EASYMODE.NORMAL:
+                    case (int)EASY_MODE.NORMAL:
                         this.FineModeValue.Checked = false;
                         this.NormalModeValue.Checked = true;
                         this.FastModeValue.Checked = false;
                         break;
-                    case (int)PrintInterface.EASYMODE.FAST:
+                    case (int)EASY_MODE.FAST:
                         this.FineModeValue.Checked = false;
                         this.NormalModeValue.Checked = false;
                         this.FastModeValue.Checked = true;
@@ -872,7 +872,7 @@ namespace SwAddin3Dwox
 
                 this.supportValue.CurrentSelection = (short)userAddin.sliceProfile.support.value;
             }
-            else if (this.mode == (int)PrintInterface.MODE.ADVANCED)
+            else if (this.mode == (int)MODE.ADVANCED)
             {
                 // advanced mode sync
                 a_layerHeightValue.SetRange2((int)swNumberboxUnitType_e.swNumberBox_Length, 0, 999.0, true, 0.01, 0.01, 0.01);
@@ -924,14 +924,14 @@ namespace SwAddin3Dwox
         /// </summary>
         public void UpdatePMPcontrollerToSliceProfile()
         {
-            if (this.mode == (int)PrintInterface.MODE.EASY)
+            if (this.mode == (int)MODE.EASY)
             {
                 // The combobox index is turned back into a material name so the profile stores a
                 // string, not a position.
                 userAddin.sliceProfile.filament_material = userAddin.getMaterialStringFromIndex(this.materialValue.CurrentSelection);
                 userAddin.sliceProfile.support.value = this.supportValue.CurrentSelection;
             }
-            else if (this.mode == (int)PrintInterface.MODE.ADVANCED)
+            else if (this.mode == (int)MODE.ADVANCED)
             {
                 userAddin.a_sliceProfile.filament_material = userAddin.getMaterialStringFromIndex(this.a_materialValue.CurrentSelection);
                 userAddin.a_sliceProfile.layer_height.value = this.a_layerHeightValue.Value * 1000.0;
@@ -1068,7 +1068,7 @@ namespace SwAddin3Dwox
         /// </summary>
         public void SetProfileValueByMaterial(int materialValue, int mode)
         {
-            if (mode == (int)PrintInterface.MODE.EASY)
+            if (mode == (int)MODE.EASY)
             {
                 string filenameExt = userAddin.getMaterialStringFromIndex(materialValue);
 
