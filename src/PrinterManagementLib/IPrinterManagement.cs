@@ -7,7 +7,7 @@ namespace PrinterManagementLib
 	/// <summary>
 	/// Provides access to printer management operations.
 	/// </summary>
-	[ComImport, Guid("2B8BA80A-284E-48F8-A28B-D7B422C0C1B0"), TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+	[ComImport, Guid("2B8BA80A-284E-48F8-A28B-D7B422C0C1B0"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 	public interface IPrinterManagement
 	{
 		/// <summary>

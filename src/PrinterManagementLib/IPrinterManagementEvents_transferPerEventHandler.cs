@@ -5,6 +5,5 @@ namespace PrinterManagementLib
     /// <summary>
     /// Represends the method that will handle the event raised by this interface. 
     /// </summary>
-    [TypeIdentifier("7489a40c-535a-4bd2-bc5d-e190df901730", "PrinterManagementLib.IPrinterManagementEvents_transferPerEventHandler")]
     public delegate void IPrinterManagementEvents_transferPerEventHandler([In] int index);
 }

@@ -145,8 +145,8 @@ namespace SwAddin3Dwox
             }
 
             docTitleWithoutExtension = Path.GetFileNameWithoutExtension(swModel.GetTitle());
-            TempDicrectory = Path.GetTempPath().TrimEnd('\\', '/');
-            saveFileWithoutExtension = TempDicrectory + "\\" + docTitleWithoutExtension;
+            TempDicrectory = Path.GetTempPath().TrimEnd(Path.DirectorySeparatorChar);
+            saveFileWithoutExtension = Path.Combine(TempDicrectory, docTitleWithoutExtension);
 
             int errors = 0;
             int warnings = 0;

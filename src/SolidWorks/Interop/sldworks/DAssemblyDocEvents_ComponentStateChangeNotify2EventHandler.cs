@@ -6,6 +6,5 @@ namespace SolidWorks.Interop.sldworks
     /// <summary>
     /// Represends the method that will handle the event raised by this interface. 
     /// </summary>
-    [TypeIdentifier("83A33D31-27C5-11CE-BFD4-00400513BB57", "SolidWorks.Interop.sldworks.DAssemblyDocEvents_ComponentStateChangeNotify2EventHandler")]
     public delegate int DAssemblyDocEvents_ComponentStateChangeNotify2EventHandler([MarshalAs(UnmanagedType.IDispatch)] Object componentModel, [MarshalAs(UnmanagedType.BStr)] String CompName, Int16 oldCompState, Int16 newCompState);
 }

@@ -5,6 +5,5 @@ namespace SolidWorks.Interop.sldworks
     /// <summary>
     /// Represends the method that will handle the event raised by this interface. 
     /// </summary>
-    [TypeIdentifier("83A33D31-27C5-11CE-BFD4-00400513BB57", "SolidWorks.Interop.sldworks.DAssemblyDocEvents_NewSelectionNotifyEventHandler")]
     public delegate int DAssemblyDocEvents_NewSelectionNotifyEventHandler();
 }

@@ -6,7 +6,7 @@ namespace SolidWorks.Interop.sldworks
 	/// <summary>
 	/// Provides access to methods that create and use named command menu items.
 	/// </summary>
-	[ComImport, TypeIdentifier, Guid("F61069CF-2E42-4AC4-A517-6A95B79E45EE")]
+	[ComImport, Guid("F61069CF-2E42-4AC4-A517-6A95B79E45EE")]
 	public interface ICommandManager
 	{
 		/// <summary>

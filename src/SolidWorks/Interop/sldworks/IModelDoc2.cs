@@ -6,7 +6,7 @@ namespace SolidWorks.Interop.sldworks
 	/// <summary>
 	/// Provides access to model-specific methods and data.
 	/// </summary>
-	[ComImport, Guid("B90793FB-EF3D-4B80-A5C4-99959CDB6CEB"), TypeIdentifier]
+	[ComImport, Guid("B90793FB-EF3D-4B80-A5C4-99959CDB6CEB")]
 	public interface IModelDoc2
 	{
 		/// <summary>

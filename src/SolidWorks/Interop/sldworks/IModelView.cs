@@ -6,7 +6,7 @@ namespace SolidWorks.Interop.sldworks
 	/// <summary>
 	/// Provides methods for updating model views.
 	/// </summary>
-	[ComImport, Guid("83A33D4C-27C5-11CE-BFD4-00400513BB57"), TypeIdentifier]
+	[ComImport, Guid("83A33D4C-27C5-11CE-BFD4-00400513BB57")]
 	public interface IModelView
 	{
 		/// <summary>

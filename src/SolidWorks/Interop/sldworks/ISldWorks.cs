@@ -11,7 +11,6 @@ namespace SolidWorks.Interop.sldworks
 	/// select the member.
 	/// </summary>
 	[ComImport]
-	[TypeIdentifier]
 	[Guid("83A33D22-27C5-11CE-BFD4-00400513BB57")]
 	public interface ISldWorks
 	{

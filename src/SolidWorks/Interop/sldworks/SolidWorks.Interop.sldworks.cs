@@ -7,7 +7,6 @@ namespace SolidWorks.Interop.sldworks
 	/// Local COM type equivalent to the interop type with this GUID; the GUID and DispIds must
 	/// match the type library or calls bind to the wrong member.
 	/// </summary>
-	[TypeIdentifier]
 	[ComImport()]
 	[Guid("2B55C90A-BCDF-48FB-A3AF-03E120F8E4F3")]
 	public interface IPropertyManagerPageWindowFromHandle
@@ -30,7 +29,6 @@ namespace SolidWorks.Interop.sldworks
 	/// Only the members this add-in calls are declared; each keeps its own DispId, so the gaps
 	/// between ids are expected.
 	/// </summary>
-	[TypeIdentifier]
 	[ComImport()]
 	[Guid("0BD2BA62-18C5-11D5-AF24-00C04F603FAF")]
 	public interface IPropertyManagerPageCombobox
@@ -58,7 +56,6 @@ namespace SolidWorks.Interop.sldworks
 		}
 	}
 
-	[TypeIdentifier]
 	[ComImport()]
 	[Guid("EBBD7B5A-170D-11D5-AF24-00C04F603FAF")]
 	public interface IPropertyManagerPageCheckbox
@@ -73,7 +70,6 @@ namespace SolidWorks.Interop.sldworks
 		}
 	}
 
-	[TypeIdentifier]
 	[ComImport()]
 	[Guid("96567554-1EDA-11D5-AF25-00C04F603FAF")]
 	public interface IPropertyManagerPageNumberbox
@@ -112,7 +108,6 @@ namespace SolidWorks.Interop.sldworks
 		}
 	}
 
-	[TypeIdentifier]
 	[ComImport()]
 	[Guid("3A66C296-17CE-11D5-AF24-00C04F603FAF")]
 	public interface IPropertyManagerPageOption
@@ -137,7 +132,6 @@ namespace SolidWorks.Interop.swpublished
 	[InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
 	[ComImport]
 	[Guid("46BB87B4-AFF4-4E3F-B77E-B459356F660C")]
-	[TypeIdentifier]
 	public interface IPropertyManagerPage2Handler9
 	{
 		void AfterActivation();
@@ -230,7 +224,6 @@ namespace SolidWorks.Interop.swpublished
 	[InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
 	[ComImport]
 	[Guid("DA306A0D-EAC5-4406-8610-B1DA805D9270")]
-	[TypeIdentifier]
 	public interface ISwAddin
 	{
 		/// <summary>

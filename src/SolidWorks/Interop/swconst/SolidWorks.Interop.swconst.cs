@@ -8,7 +8,6 @@ namespace SolidWorks.Interop.swconst
 	/// Values are fixed by the host type library; keep them explicit and unchanged.
 	/// </summary>
 	[Guid("C7044F4E-27E1-4095-B6A5-35682477B8C8")]
-	[TypeIdentifier("4687F359-55D0-4CD3-B6CF-2EB42C11F989", "SolidWorks.Interop.swconst.swComponentSuppressionState_e")]
     public enum swComponentSuppressionState_e
     {
         swComponentSuppressed = 0,
