@@ -1,4 +1,5 @@
-// The SolidWorks stand-in's start: loads the add-in into a plain host window.
+// The SolidWorks stand-in (a CAD host that can't be had here): its start loads the add-in into the
+// host window, opens the STL file given as argument as a part and unloads the add-in on exit.
 using System;
 using System.Windows.Forms;
 
@@ -9,7 +10,14 @@ namespace SolidWorks.Host
         [STAThread]
         static void Main(string[] args)
         {
-            Application.Run(new Form());
+            Application.EnableVisualStyles();
+            SldWorksHost host = new SldWorksHost();
+            SwAddin3Dwox.SwAddin addin = new SwAddin3Dwox.SwAddin();
+            addin.ConnectToSW(host, 1);
+            if (args.Length > 0)
+                host.OpenPart(args[0]);
+            Application.Run(host);
+            addin.DisconnectFromSW();
         }
     }
 }
