@@ -19,8 +19,9 @@ namespace SwAddin3Dwox.Tests
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
             string exe = Path.Combine(Path.GetDirectoryName(typeof(VersionCheckTests).Assembly.Location), "UpdateServer.exe");
-            Process server = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + port + " \"" + text + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
-            server.StandardOutput.ReadLine();
+            Process server = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + port + " \"" + text + "\"") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
+            if (server.StandardOutput.ReadLine() == null)
+                throw new System.Exception(server.StandardError.ReadToEnd());
             WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + port);
             return server;
         }
