@@ -17,12 +17,14 @@ namespace SwAddin3Dwox.Tests
 
         static Ui()
         {
+            // The thread must not touch this class's statics while the static constructor waits for it.
             ManualResetEvent ready = new ManualResetEvent(false);
+            Control control = null;
             Thread thread = new Thread(() =>
             {
-                marshal = new Control();
-                marshal.CreateControl();
-                IntPtr handle = marshal.Handle;
+                control = new Control();
+                control.CreateControl();
+                IntPtr handle = control.Handle;
                 ready.Set();
                 Application.Run();
             });
@@ -30,6 +32,7 @@ namespace SwAddin3Dwox.Tests
             thread.IsBackground = true;
             thread.Start();
             ready.WaitOne();
+            marshal = control;
         }
 
         public static void Run(Action action)
