@@ -410,6 +410,11 @@ namespace SwAddin3Dwox
             controlOptions = (int)(swAddControlOptions_e.swControlOptions_Visible | swAddControlOptions_e.swControlOptions_Enabled | swAddControlOptions_e.swControlOptions_SmallGapAbove);
             this.sizeTxt = this.modifyGroup.AddControl2(sizeTxtID, controlType, "Size", alignment, controlOptions, "") as IPropertyManagerPageLabel;
 
+            // Uniform scaling is on by default, as Show resets the handler's isUniform.
+            controlType = (short)swPropertyManagerPageControlType_e.swControlType_Checkbox;
+            this.uniformChk = this.modifyGroup.AddControl2(uniformChkID, controlType, "Uniform", alignment, controlOptions, "") as IPropertyManagerPageCheckbox;
+            this.uniformChk.Checked = true;
+
             controlType = (short)swPropertyManagerPageControlType_e.swControlType_Numberbox;
             alignment = (short)swPropertyManagerPageControlLeftAlign_e.swControlAlign_Indent;
             this.sizeXValue = this.modifyGroup.AddControl2(sizeXValueID, controlType, "", alignment, controlOptions, "") as IPropertyManagerPageNumberbox;
@@ -706,6 +711,11 @@ namespace SwAddin3Dwox
             alignment = (short)swPropertyManagerPageControlLeftAlign_e.swControlAlign_LeftEdge;
             controlOptions = (int)(swAddControlOptions_e.swControlOptions_Visible | swAddControlOptions_e.swControlOptions_Enabled | swAddControlOptions_e.swControlOptions_SmallGapAbove);
             this.a_sizeTxt = this.a_modifyGroup.AddControl2(a_sizeTxtID, controlType, "Size", alignment, controlOptions, "") as IPropertyManagerPageLabel;
+
+            // Uniform scaling is on by default, as Show resets the handler's isUniform.
+            controlType = (short)swPropertyManagerPageControlType_e.swControlType_Checkbox;
+            this.a_uniformChk = this.a_modifyGroup.AddControl2(a_uniformChkID, controlType, "Uniform", alignment, controlOptions, "") as IPropertyManagerPageCheckbox;
+            this.a_uniformChk.Checked = true;
 
             controlType = (short)swPropertyManagerPageControlType_e.swControlType_Numberbox;
             alignment = (short)swPropertyManagerPageControlLeftAlign_e.swControlAlign_Indent;
