@@ -102,7 +102,9 @@ namespace SwAddin3Dwox.Tests
                 else if (handlers.ContainsKey(form.GetType()))
                 {
                     handled.Add(form);
-                    handlers[form.GetType()](form);
+                    // Outside the tick, so that a dialog the handler opens is answered in turn.
+                    Action<Form> handler = handlers[form.GetType()];
+                    form.BeginInvoke(new Action(() => handler(form)));
                 }
             }
         }
