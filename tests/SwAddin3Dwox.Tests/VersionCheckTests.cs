@@ -45,6 +45,27 @@ namespace SwAddin3Dwox.Tests
         }
 
         [Fact]
+        public void LoadingOffersANewerVersion()
+        {
+            Process server = StartUpdateServer("1.2.0");
+            try
+            {
+                Ui.Run(() =>
+                {
+                    using (Dialogs d = new Dialogs { MessageAnswer = System.Windows.Forms.DialogResult.No })
+                    using (new Session())
+                    {
+                        Assert.Equal(new[] { "Confirmation: Version 1.2.0 is available.\nUpdate Now?" }, d.Messages);
+                    }
+                });
+            }
+            finally
+            {
+                server.Kill();
+            }
+        }
+
+        [Fact]
         public void OffersOnlyANewerVersion()
         {
             Assert.True(Offers("1.0.0", "1.2.0"));
