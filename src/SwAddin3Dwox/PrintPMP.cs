@@ -342,7 +342,7 @@ namespace SwAddin3Dwox
             // print parameter
             alignment = (short)swPropertyManagerPageControlLeftAlign_e.swControlAlign_Indent;
             controlOptions = (int)(swAddGroupBoxOptions_e.swGroupBoxOptions_Visible | swAddGroupBoxOptions_e.swGroupBoxOptions_Expanded);
-            this.printingGroup = (IPropertyManagerPageGroup)easyModeTab.AddGroupBox(printerGroupID, "Printing", controlOptions);
+            this.printingGroup = (IPropertyManagerPageGroup)easyModeTab.AddGroupBox(printingGroupID, "Printing", controlOptions);
 
             controlType = (short)swPropertyManagerPageControlType_e.swControlType_Label;
             alignment = (short)swPropertyManagerPageControlLeftAlign_e.swControlAlign_LeftEdge;

@@ -56,6 +56,7 @@ namespace SwAddin3Dwox.Tests
                     Assert.True(File.Exists(Path.Combine(Path.GetTempPath(), "shown.STL")));
                     Assert.Equal(new[] { "Model", "3D Viewer" }, s.Part.TabNames);
                     Assert.Equal(new[] { "Easy Mode", "Advanced Mode" }, s.Page.TabNames);
+                    Assert.Equal(PrintPMP.printingGroupID, ((SolidWorks.Host.PmGroup)s.Addin.Pmp.printingGroup).Id);
                     Assert.Equal(new[] { "Desk Printer", "Lab Printer 2F" }, ((SolidWorks.Host.PmCombobox)s.Page.GetControl(PrintPMP.printerValueID)).Items);
                     Assert.Equal(new[] { "PLA", "ABS" }, ((SolidWorks.Host.PmCombobox)s.Page.GetControl(PrintPMP.a_materialValueID)).Items);
                     Assert.True(s.Viewer.CheckExistsObject());
