@@ -189,277 +189,282 @@ namespace SwAddin3Dwox
                 return false;
             }
             StreamReader reader = sliceProfileFile.OpenText();
-            // Peek returns -1 at end of stream, which ends the loop.
-            while (reader.Peek() >= 0)
+            try
             {
-                // These are reset for every line. A line with only a key and a value therefore
-                // sets min and max to 0.
-                string target_string = "";
-                double profile_data = 0;
-                double min_value = 0;
-                double max_value = 0;
-
-                string getline = reader.ReadLine();
-                // Splitting on single spaces means a saved line such as "machine_width(mm): 210"
-                // gives two tokens. A line with two spaces in a row gives an empty token, and that
-                // changes the token count.
-                string[] buffer = getline.Split(' ');
-
-                // A line that is blank or starts with a space stops reading altogether. Any lines
-                // after it are ignored.
-                if (string.IsNullOrEmpty(buffer[0]))
-                    break;
-
-                // Two tokens: key and value. String settings are stored as text. Every other key
-                // is parsed as a number and applied by the key chain below.
-                if (buffer.Length == 2)
+                // Peek returns -1 at end of stream, which ends the loop.
+                while (reader.Peek() >= 0)
                 {
-                    target_string = buffer[0];
-                    string value = buffer[1];
+                    // These are reset for every line. A line with only a key and a value therefore
+                    // sets min and max to 0.
+                    string target_string = "";
+                    double profile_data = 0;
+                    double min_value = 0;
+                    double max_value = 0;
 
-                    // string.Compare with the key's own length tests only a prefix, and it is
-                    // case-sensitive. This lets a file key carrying a unit suffix and colon, such
-                    // as "machine_model:", still match.
-                    if (string.Compare(target_string, 0, "machine_model", 0, "machine_model".Length, false) == 0)
+                    string getline = reader.ReadLine();
+                    // Splitting on single spaces means a saved line such as "machine_width(mm): 210"
+                    // gives two tokens. A line with two spaces in a row gives an empty token, and that
+                    // changes the token count.
+                    string[] buffer = getline.Split(' ');
+
+                    // A line that is blank or starts with a space stops reading altogether. Any lines
+                    // after it are ignored.
+                    if (string.IsNullOrEmpty(buffer[0]))
+                        break;
+
+                    // Two tokens: key and value. String settings are stored as text. Every other key
+                    // is parsed as a number and applied by the key chain below.
+                    if (buffer.Length == 2)
                     {
-                        machine_model = value;
-                    } 
-                    else if (string.Compare(target_string, 0, "group_model", 0, "group_model".Length, false) == 0)
-                    {
-                        group_model = value;
+                        target_string = buffer[0];
+                        string value = buffer[1];
+
+                        // string.Compare with the key's own length tests only a prefix, and it is
+                        // case-sensitive. This lets a file key carrying a unit suffix and colon, such
+                        // as "machine_model:", still match.
+                        if (string.Compare(target_string, 0, "machine_model", 0, "machine_model".Length, false) == 0)
+                        {
+                            machine_model = value;
+                        } 
+                        else if (string.Compare(target_string, 0, "group_model", 0, "group_model".Length, false) == 0)
+                        {
+                            group_model = value;
+                        }
+                        else if (string.Compare(target_string, 0, "material_available_index", 0, "material_available_index".Length, false) == 0)
+                        {
+                            material_available_index = value;
+                        }
+                        else if (string.Compare(target_string, 0, "available_materials", 0, "available_materials".Length, false) == 0)
+                        {
+                            available_materials = value;
+                            // Keeps the list in step with the string that was just read.
+                            available_material_list = available_materials.Split('_').ToList();
+                        }
+                        else
+                        {
+                            profile_data = Double.Parse(buffer[1], System.Globalization.CultureInfo.InvariantCulture);
+                        }
                     }
-                    else if (string.Compare(target_string, 0, "material_available_index", 0, "material_available_index".Length, false) == 0)
+                    else if (buffer.Length == 3)
                     {
-                        material_available_index = value;
-                    }
-                    else if (string.Compare(target_string, 0, "available_materials", 0, "available_materials".Length, false) == 0)
-                    {
-                        available_materials = value;
-                        // Keeps the list in step with the string that was just read.
-                        available_material_list = available_materials.Split('_').ToList();
+                        target_string = buffer[0];
+                        string value = buffer[1];
+                        string value2 = buffer[2];
+
+                        if (string.Compare(target_string, 0, "machine_model", 0, "machine_model".Length, false) == 0)
+                        {
+                            machine_model = value;
+                            // value2 is empty when the line ends with a space. In that case no
+                            // separator is added.
+                            if (value2.Length > 0)
+                            {
+                                machine_model += " ";
+                                machine_model += value2;
+                            }
+                        }
+                        else if (string.Compare(target_string, 0, "group_model", 0, "group_model".Length, false) == 0)
+                        {
+                            group_model = value;
+                            if (value2.Length > 0)
+                            {
+                                group_model += " ";
+                                group_model += value2;
+                            }
+                        }
+                        else if (string.Compare(target_string, 0, "material_available_index", 0, "material_available_index".Length, false) == 0)
+                        {
+                            material_available_index = value;
+                        }
+                        else if (string.Compare(target_string, 0, "available_materials", 0, "available_materials".Length, false) == 0)
+                        {
+                            available_materials = value;
+                            available_material_list = available_materials.Split('_').ToList();
+                        }
+                        else
+                        {
+                            profile_data = Double.Parse(buffer[1], System.Globalization.CultureInfo.InvariantCulture);
+                        }
                     }
                     else
                     {
+                        target_string = buffer[0];
                         profile_data = Double.Parse(buffer[1], System.Globalization.CultureInfo.InvariantCulture);
+                        min_value = Double.Parse(buffer[2], System.Globalization.CultureInfo.InvariantCulture);
+                        max_value = Double.Parse(buffer[3], System.Globalization.CultureInfo.InvariantCulture);
                     }
-                }
-                else if (buffer.Length == 3)
-                {
-                    target_string = buffer[0];
-                    string value = buffer[1];
-                    string value2 = buffer[2];
 
-                    if (string.Compare(target_string, 0, "machine_model", 0, "machine_model".Length, false) == 0)
+                    // Keys are matched by prefix. Because of this, a key's order in the chain matters
+                    // if one key name is a prefix of another. A key that is not listed, or a string
+                    // key, falls through and changes nothing.
+                    if (string.Compare(target_string, 0, "machine_width(mm)", 0, "machine_width(mm)".Length, false) == 0)
                     {
-                        machine_model = value;
-                        // value2 is empty when the line ends with a space. In that case no
-                        // separator is added.
-                        if (value2.Length > 0)
-                        {
-                            machine_model += " ";
-                            machine_model += value2;
-                        }
+                        SetProfileData(machine_width, profile_data, min_value, max_value);
                     }
-                    else if (string.Compare(target_string, 0, "group_model", 0, "group_model".Length, false) == 0)
+                    else if (string.Compare(target_string, 0, "machine_depth(mm)", 0, "machine_depth(mm)".Length, false) == 0)
                     {
-                        group_model = value;
-                        if (value2.Length > 0)
-                        {
-                            group_model += " ";
-                            group_model += value2;
-                        }
+                        SetProfileData(machine_depth, profile_data, min_value, max_value);
                     }
-                    else if (string.Compare(target_string, 0, "material_available_index", 0, "material_available_index".Length, false) == 0)
+                    else if (string.Compare(target_string, 0, "machine_height", 0, "machine_height".Length, false) == 0)
                     {
-                        material_available_index = value;
+                        SetProfileData(machine_height, profile_data, min_value, max_value);
                     }
-                    else if (string.Compare(target_string, 0, "available_materials", 0, "available_materials".Length, false) == 0)
+                    else if (string.Compare(target_string, 0, "machine_width_offset", 0, "machine_width_offset".Length, false) == 0)
                     {
-                        available_materials = value;
-                        available_material_list = available_materials.Split('_').ToList();
+                        SetProfileData(machine_width_offset, profile_data, min_value, max_value);
                     }
-                    else
+                    else if (string.Compare(target_string, 0, "machine_depth_offset", 0, "machine_depth_offset".Length, false) == 0)
                     {
-                        profile_data = Double.Parse(buffer[1], System.Globalization.CultureInfo.InvariantCulture);
+                        SetProfileData(machine_depth_offset, profile_data, min_value, max_value);
                     }
-                }
-                else
-                {
-                    target_string = buffer[0];
-                    profile_data = Double.Parse(buffer[1], System.Globalization.CultureInfo.InvariantCulture);
-                    min_value = Double.Parse(buffer[2], System.Globalization.CultureInfo.InvariantCulture);
-                    max_value = Double.Parse(buffer[3], System.Globalization.CultureInfo.InvariantCulture);
-                }
+                    else if (string.Compare(target_string, 0, "machine_shape", 0, "machine_shape".Length, false) == 0)
+                    {
+                        SetProfileData(machine_shape, profile_data, min_value, max_value);
+                    }
+                    else if (string.Compare(target_string, 0, "machine_center_is_zero", 0, "machine_center_is_zero".Length, false) == 0)
+                    {
+                        SetProfileData(machine_center_is_zero, profile_data, min_value, max_value);
+                    }
 
-                // Keys are matched by prefix. Because of this, a key's order in the chain matters
-                // if one key name is a prefix of another. A key that is not listed, or a string
-                // key, falls through and changes nothing.
-                if (string.Compare(target_string, 0, "machine_width(mm)", 0, "machine_width(mm)".Length, false) == 0)
-                {
-                    SetProfileData(machine_width, profile_data, min_value, max_value);
-                }
-                else if (string.Compare(target_string, 0, "machine_depth(mm)", 0, "machine_depth(mm)".Length, false) == 0)
-                {
-                    SetProfileData(machine_depth, profile_data, min_value, max_value);
-                }
-                else if (string.Compare(target_string, 0, "machine_height", 0, "machine_height".Length, false) == 0)
-                {
-                    SetProfileData(machine_height, profile_data, min_value, max_value);
-                }
-                else if (string.Compare(target_string, 0, "machine_width_offset", 0, "machine_width_offset".Length, false) == 0)
-                {
-                    SetProfileData(machine_width_offset, profile_data, min_value, max_value);
-                }
-                else if (string.Compare(target_string, 0, "machine_depth_offset", 0, "machine_depth_offset".Length, false) == 0)
-                {
-                    SetProfileData(machine_depth_offset, profile_data, min_value, max_value);
-                }
-                else if (string.Compare(target_string, 0, "machine_shape", 0, "machine_shape".Length, false) == 0)
-                {
-                    SetProfileData(machine_shape, profile_data, min_value, max_value);
-                }
-                else if (string.Compare(target_string, 0, "machine_center_is_zero", 0, "machine_center_is_zero".Length, false) == 0)
-                {
-                    SetProfileData(machine_center_is_zero, profile_data, min_value, max_value);
-                }
+                    else if (string.Compare(target_string, 0, "machine_max_feedrate_X", 0, "machine_max_feedrate_X".Length, false) == 0)
+                    {
+                        SetProfileData(machine_max_feedrate_X, profile_data, min_value, max_value);
+                    }
+                    else if (string.Compare(target_string, 0, "machine_max_feedrate_Y", 0, "machine_max_feedrate_Y".Length, false) == 0)
+                    {
+                        SetProfileData(machine_max_feedrate_Y, profile_data, min_value, max_value);
+                    }
+                    else if (string.Compare(target_string, 0, "machine_max_feedrate_Z", 0, "machine_max_feedrate_Z".Length, false) == 0)
+                    {
+                        SetProfileData(machine_max_feedrate_Z, profile_data, min_value, max_value);
+                    }
+                    else if (string.Compare(target_string, 0, "machine_max_feedrate_E", 0, "machine_max_feedrate_E".Length, false) == 0)
+                    {
+                        SetProfileData(machine_max_feedrate_E, profile_data, min_value, max_value);
+                    }
 
-                else if (string.Compare(target_string, 0, "machine_max_feedrate_X", 0, "machine_max_feedrate_X".Length, false) == 0)
-                {
-                    SetProfileData(machine_max_feedrate_X, profile_data, min_value, max_value);
-                }
-                else if (string.Compare(target_string, 0, "machine_max_feedrate_Y", 0, "machine_max_feedrate_Y".Length, false) == 0)
-                {
-                    SetProfileData(machine_max_feedrate_Y, profile_data, min_value, max_value);
-                }
-                else if (string.Compare(target_string, 0, "machine_max_feedrate_Z", 0, "machine_max_feedrate_Z".Length, false) == 0)
-                {
-                    SetProfileData(machine_max_feedrate_Z, profile_data, min_value, max_value);
-                }
-                else if (string.Compare(target_string, 0, "machine_max_feedrate_E", 0, "machine_max_feedrate_E".Length, false) == 0)
-                {
-                    SetProfileData(machine_max_feedrate_E, profile_data, min_value, max_value);
-                }
+                    else if (string.Compare(target_string, 0, "machine_min_feedrate", 0, "machine_min_feedrate".Length, false) == 0)
+                    {
+                        SetProfileData(machine_min_feedrate, profile_data, min_value, max_value);
+                    }
+                    else if (string.Compare(target_string, 0, "machine_acceleration", 0, "machine_acceleration".Length, false) == 0)
+                    {
+                        SetProfileData(machine_acceleration, profile_data, min_value, max_value);
+                    }
 
-                else if (string.Compare(target_string, 0, "machine_min_feedrate", 0, "machine_min_feedrate".Length, false) == 0)
-                {
-                    SetProfileData(machine_min_feedrate, profile_data, min_value, max_value);
-                }
-                else if (string.Compare(target_string, 0, "machine_acceleration", 0, "machine_acceleration".Length, false) == 0)
-                {
-                    SetProfileData(machine_acceleration, profile_data, min_value, max_value);
-                }
+                    else if (string.Compare(target_string, 0, "machine_max_acceleration_X", 0, "machine_max_acceleration_X".Length, false) == 0)
+                    {
+                        SetProfileData(machine_max_acceleration_X, profile_data, min_value, max_value);
+                    }
+                    else if (string.Compare(target_string, 0, "machine_max_acceleration_Y", 0, "machine_max_acceleration_Y".Length, false) == 0)
+                    {
+                        SetProfileData(machine_max_acceleration_Y, profile_data, min_value, max_value);
+                    }
+                    else if (string.Compare(target_string, 0, "machine_max_acceleration_Z", 0, "machine_max_acceleration_Z".Length, false) == 0)
+                    {
+                        SetProfileData(machine_max_acceleration_Z, profile_data, min_value, max_value);
+                    }
+                    else if (string.Compare(target_string, 0, "machine_max_acceleration_E", 0, "machine_max_acceleration_E".Length, false) == 0)
+                    {
+                        SetProfileData(machine_max_acceleration_E, profile_data, min_value, max_value);
+                    }
 
-                else if (string.Compare(target_string, 0, "machine_max_acceleration_X", 0, "machine_max_acceleration_X".Length, false) == 0)
-                {
-                    SetProfileData(machine_max_acceleration_X, profile_data, min_value, max_value);
-                }
-                else if (string.Compare(target_string, 0, "machine_max_acceleration_Y", 0, "machine_max_acceleration_Y".Length, false) == 0)
-                {
-                    SetProfileData(machine_max_acceleration_Y, profile_data, min_value, max_value);
-                }
-                else if (string.Compare(target_string, 0, "machine_max_acceleration_Z", 0, "machine_max_acceleration_Z".Length, false) == 0)
-                {
-                    SetProfileData(machine_max_acceleration_Z, profile_data, min_value, max_value);
-                }
-                else if (string.Compare(target_string, 0, "machine_max_acceleration_E", 0, "machine_max_acceleration_E".Length, false) == 0)
-                {
-                    SetProfileData(machine_max_acceleration_E, profile_data, min_value, max_value);
-                }
+                    else if (string.Compare(target_string, 0, "machine_max_jerk_XY", 0, "machine_max_jerk_XY".Length, false) == 0)
+                    {
+                        SetProfileData(machine_max_jerk_XY, profile_data, min_value, max_value);
+                    }
+                    else if (string.Compare(target_string, 0, "machine_max_jerk_Z", 0, "machine_max_jerk_Z".Length, false) == 0)
+                    {
+                        SetProfileData(machine_max_jerk_Z, profile_data, min_value, max_value);
+                    }
+                    else if (string.Compare(target_string, 0, "machine_max_jerk_E", 0, "machine_max_jerk_E".Length, false) == 0)
+                    {
+                        SetProfileData(machine_max_jerk_E, profile_data, min_value, max_value);
+                    }
 
-                else if (string.Compare(target_string, 0, "machine_max_jerk_XY", 0, "machine_max_jerk_XY".Length, false) == 0)
-                {
-                    SetProfileData(machine_max_jerk_XY, profile_data, min_value, max_value);
-                }
-                else if (string.Compare(target_string, 0, "machine_max_jerk_Z", 0, "machine_max_jerk_Z".Length, false) == 0)
-                {
-                    SetProfileData(machine_max_jerk_Z, profile_data, min_value, max_value);
-                }
-                else if (string.Compare(target_string, 0, "machine_max_jerk_E", 0, "machine_max_jerk_E".Length, false) == 0)
-                {
-                    SetProfileData(machine_max_jerk_E, profile_data, min_value, max_value);
-                }
+                    else if (string.Compare(target_string, 0, "has_heated_bed", 0, "has_heated_bed".Length, false) == 0)
+                    {
+                        SetProfileData(has_heated_bed, profile_data, min_value, max_value);
+                    }
+                    else if (string.Compare(target_string, 0, "auto_center", 0, "auto_center".Length, false) == 0)
+                    {
+                        SetProfileData(auto_center, profile_data, min_value, max_value);
+                    }
+                    else if (string.Compare(target_string, 0, "extruder_count", 0, "extruder_count".Length, false) == 0)
+                    {
+                        SetProfileData(extruder_count, profile_data, min_value, max_value);
+                    }
+                    else if (string.Compare(target_string, 0, "cooling_control_enabled", 0, "cooling_control_enabled".Length, false) == 0)
+                    {
+                        SetProfileData(cooling_control_enabled, profile_data, min_value, max_value);
+                    }
+                    else if (string.Compare(target_string, 0, "fan_speed_low_limit_value", 0, "fan_speed_low_limit_value".Length, false) == 0)
+                    {
+                        SetProfileData(fan_speed_low_limit_value, profile_data, min_value, max_value);
+                    }
+                    else if (string.Compare(target_string, 0, "material_selection_enabled", 0, "material_selection_enabled".Length, false) == 0)
+                    {
+                        SetProfileData(material_selection_enabled, profile_data, min_value, max_value);
+                    }
 
-                else if (string.Compare(target_string, 0, "has_heated_bed", 0, "has_heated_bed".Length, false) == 0)
-                {
-                    SetProfileData(has_heated_bed, profile_data, min_value, max_value);
-                }
-                else if (string.Compare(target_string, 0, "auto_center", 0, "auto_center".Length, false) == 0)
-                {
-                    SetProfileData(auto_center, profile_data, min_value, max_value);
-                }
-                else if (string.Compare(target_string, 0, "extruder_count", 0, "extruder_count".Length, false) == 0)
-                {
-                    SetProfileData(extruder_count, profile_data, min_value, max_value);
-                }
-                else if (string.Compare(target_string, 0, "cooling_control_enabled", 0, "cooling_control_enabled".Length, false) == 0)
-                {
-                    SetProfileData(cooling_control_enabled, profile_data, min_value, max_value);
-                }
-                else if (string.Compare(target_string, 0, "fan_speed_low_limit_value", 0, "fan_speed_low_limit_value".Length, false) == 0)
-                {
-                    SetProfileData(fan_speed_low_limit_value, profile_data, min_value, max_value);
-                }
-                else if (string.Compare(target_string, 0, "material_selection_enabled", 0, "material_selection_enabled".Length, false) == 0)
-                {
-                    SetProfileData(material_selection_enabled, profile_data, min_value, max_value);
-                }
+                    else if (string.Compare(target_string, 0, "raft_base_fan_control_enabled", 0, "raft_base_fan_control_enabled".Length, false) == 0)
+                    {
+                        SetProfileData(raft_base_fan_control_enabled, profile_data, min_value, max_value);
+                    }
+                    else if (string.Compare(target_string, 0, "raft_base_retraction_amount", 0, "raft_base_retraction_amount".Length, false) == 0)
+                    {
+                        SetProfileData(raft_base_retraction_amount, profile_data, min_value, max_value);
+                    }
+                    else if (string.Compare(target_string, 0, "raft_base_pathLengthLimit_enabled", 0, "raft_base_pathLengthLimit_enabled".Length, false) == 0)
+                    {
+                        SetProfileData(raft_base_pathLengthLimit_enabled, profile_data, min_value, max_value);
+                    }
 
-                else if (string.Compare(target_string, 0, "raft_base_fan_control_enabled", 0, "raft_base_fan_control_enabled".Length, false) == 0)
-                {
-                    SetProfileData(raft_base_fan_control_enabled, profile_data, min_value, max_value);
-                }
-                else if (string.Compare(target_string, 0, "raft_base_retraction_amount", 0, "raft_base_retraction_amount".Length, false) == 0)
-                {
-                    SetProfileData(raft_base_retraction_amount, profile_data, min_value, max_value);
-                }
-                else if (string.Compare(target_string, 0, "raft_base_pathLengthLimit_enabled", 0, "raft_base_pathLengthLimit_enabled".Length, false) == 0)
-                {
-                    SetProfileData(raft_base_pathLengthLimit_enabled, profile_data, min_value, max_value);
-                }
-
-                else if (string.Compare(target_string, 0, "restrict_frontUpperRegion_enabled", 0, "restrict_frontUpperRegion_enabled".Length, false) == 0)
-                {
-                    SetProfileData(restrict_frontUpperRegion_enabled, profile_data, min_value, max_value);
-                }
-                else if (string.Compare(target_string, 0, "restrict_rearQuadRegion_enabled", 0, "restrict_rearQuadRegion_enabled".Length, false) == 0)
-                {
-                    SetProfileData(restrict_rearQuadRegion_enabled, profile_data, min_value, max_value);
-                }
-                else if (string.Compare(target_string, 0, "startcode_Z_leveling", 0, "startcode_Z_leveling".Length, false) == 0)
-                {
-                    SetProfileData(startcode_Z_leveling, profile_data, min_value, max_value);
-                }
-                else if (string.Compare(target_string, 0, "startcode_Z_offsetFuction_value", 0, "startcode_Z_offsetFuction_value".Length, false) == 0)
-                {
-                    SetProfileData(startcode_Z_offsetFuction_value, profile_data, min_value, max_value);
-                }
-                else if (string.Compare(target_string, 0, "default_cam_distance", 0, "default_cam_distance".Length, false) == 0)
-                {
-                    SetProfileData(default_cam_distance, profile_data, min_value, max_value);
-                }
-                else if (string.Compare(target_string, 0, "thumbnail_image_width", 0, "thumbnail_image_width".Length, false) == 0)
-                {
-                    SetProfileData(thumbnail_image_width, profile_data, min_value, max_value);
-                }
-                else if (string.Compare(target_string, 0, "thumbnail_image_height", 0, "thumbnail_image_height".Length, false) == 0)
-                {
-                    SetProfileData(thumbnail_image_height, profile_data, min_value, max_value);
-                }
-                else if (string.Compare(target_string, 0, "company", 0, "company".Length, false) == 0)
-                {
-                    SetProfileData(company_code, profile_data, min_value, max_value);
-                }
-                else if (string.Compare(target_string, 0, "has_web_camera", 0, "has_web_camera".Length, false) == 0)
-                {
-                    SetProfileData(has_web_camera, profile_data, min_value, max_value);
-                }
-                else if (string.Compare(target_string, 0, "gcode_flavor", 0, "gcode_flavor".Length, false) == 0)
-                {
-                    SetProfileData(gcode_flavor, profile_data, min_value, max_value);
+                    else if (string.Compare(target_string, 0, "restrict_frontUpperRegion_enabled", 0, "restrict_frontUpperRegion_enabled".Length, false) == 0)
+                    {
+                        SetProfileData(restrict_frontUpperRegion_enabled, profile_data, min_value, max_value);
+                    }
+                    else if (string.Compare(target_string, 0, "restrict_rearQuadRegion_enabled", 0, "restrict_rearQuadRegion_enabled".Length, false) == 0)
+                    {
+                        SetProfileData(restrict_rearQuadRegion_enabled, profile_data, min_value, max_value);
+                    }
+                    else if (string.Compare(target_string, 0, "startcode_Z_leveling", 0, "startcode_Z_leveling".Length, false) == 0)
+                    {
+                        SetProfileData(startcode_Z_leveling, profile_data, min_value, max_value);
+                    }
+                    else if (string.Compare(target_string, 0, "startcode_Z_offsetFuction_value", 0, "startcode_Z_offsetFuction_value".Length, false) == 0)
+                    {
+                        SetProfileData(startcode_Z_offsetFuction_value, profile_data, min_value, max_value);
+                    }
+                    else if (string.Compare(target_string, 0, "default_cam_distance", 0, "default_cam_distance".Length, false) == 0)
+                    {
+                        SetProfileData(default_cam_distance, profile_data, min_value, max_value);
+                    }
+                    else if (string.Compare(target_string, 0, "thumbnail_image_width", 0, "thumbnail_image_width".Length, false) == 0)
+                    {
+                        SetProfileData(thumbnail_image_width, profile_data, min_value, max_value);
+                    }
+                    else if (string.Compare(target_string, 0, "thumbnail_image_height", 0, "thumbnail_image_height".Length, false) == 0)
+                    {
+                        SetProfileData(thumbnail_image_height, profile_data, min_value, max_value);
+                    }
+                    else if (string.Compare(target_string, 0, "company", 0, "company".Length, false) == 0)
+                    {
+                        SetProfileData(company_code, profile_data, min_value, max_value);
+                    }
+                    else if (string.Compare(target_string, 0, "has_web_camera", 0, "has_web_camera".Length, false) == 0)
+                    {
+                        SetProfileData(has_web_camera, profile_data, min_value, max_value);
+                    }
+                    else if (string.Compare(target_string, 0, "gcode_flavor", 0, "gcode_flavor".Length, false) == 0)
+                    {
+                        SetProfileData(gcode_flavor, profile_data, min_value, max_value);
+                    }
                 }
             }
-            // Not reached if a parse throws, so in that case the reader is left open.
-            reader.Close();
+            finally
+            {
+                reader.Close();
+            }
 
             return true;
         }
@@ -494,6 +499,8 @@ namespace SwAddin3Dwox
                 // The key text before the colon has to begin with the same prefix that
                 // LoadMachineProfile tests. If this label is renamed, reloading no longer sets the
                 // value.
+                writer.WriteLine("machine_model: {0}", machine_model);
+                writer.WriteLine("group_model: {0}", group_model);
                 writer.WriteLine("machine_width(mm): {0}", machine_width.value.ToString("G", System.Globalization.CultureInfo.InvariantCulture));
                 writer.WriteLine("machine_depth(mm): {0}", machine_depth.value.ToString("G", System.Globalization.CultureInfo.InvariantCulture));
                 writer.WriteLine("machine_height(mm): {0}", machine_height.value.ToString("G", System.Globalization.CultureInfo.InvariantCulture));

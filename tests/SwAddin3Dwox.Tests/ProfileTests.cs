@@ -44,6 +44,8 @@ namespace SwAddin3Dwox.Tests
             string path = Path.Combine(Path.GetTempPath(), "roundtrip_machine.ini");
             MachineProfile saved = new MachineProfile();
             saved.SetProfileDataDefault();
+            saved.machine_model = "DP300";
+            saved.group_model = "DP300 Pro";
             saved.machine_width.value = 150;
             saved.machine_width_offset.value = 7;
             saved.cooling_control_enabled.value = 0;
@@ -53,6 +55,8 @@ namespace SwAddin3Dwox.Tests
 
             MachineProfile loaded = new MachineProfile();
             Assert.True(loaded.LoadMachineProfile(path));
+            Assert.Equal("DP300", loaded.machine_model);
+            Assert.Equal("DP300 Pro", loaded.group_model);
             Assert.Equal(150, loaded.machine_width.value);
             Assert.Equal(7, loaded.machine_width_offset.value);
             Assert.Equal(0, loaded.cooling_control_enabled.value);
