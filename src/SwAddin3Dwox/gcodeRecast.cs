@@ -60,12 +60,14 @@ namespace SwAddin3Dwox
             //model thumbnail image encode : jpg to base64 text
             // insert to entire gcode text
 
-            Image img = Image.FromFile(filePath);
-            MemoryStream ms = new MemoryStream();
-
-            // Saving with RawFormat keeps the source image format instead of converting it.
-            img.Save(ms, img.RawFormat);
-            byte[] imageBytes = ms.ToArray();
+            byte[] imageBytes;
+            using (Image img = Image.FromFile(filePath))
+            using (MemoryStream ms = new MemoryStream())
+            {
+                // Saving with RawFormat keeps the source image format instead of converting it.
+                img.Save(ms, img.RawFormat);
+                imageBytes = ms.ToArray();
+            }
             string b64 = System.Convert.ToBase64String(imageBytes);
 
             string return_str = string.Empty;
@@ -187,21 +189,25 @@ namespace SwAddin3Dwox
         public void recastGcodeFor3Dwox(string oldGcodeFilepath, string imageFilePath, string newGcodeFilepath)
         {
             //insert thumbnail image and print name to velvoLin gcode
-            StreamReader sr = new StreamReader(oldGcodeFilepath);
-            string str = sr.ReadToEnd();
+            using (StreamReader sr = new StreamReader(oldGcodeFilepath))
+            {
+                string str = sr.ReadToEnd();
 
-            StreamWriter sw = new StreamWriter(newGcodeFilepath);
-            String imageGCode = writeEncodedImageText(imageFilePath);
-            // The name comes from the output path without its extension, so it matches the new
-            // file rather than the source.
-            String filenameGCode = writeEncodedFilenameText(newGcodeFilepath);
-            // The output order is image lines, then file name lines, then the original G-code
-            // unchanged.
-            String recastedGcode = imageGCode + filenameGCode + str;
-            sw.Write(recastedGcode);
+                using (StreamWriter sw = new StreamWriter(newGcodeFilepath))
+                {
+                    String imageGCode = writeEncodedImageText(imageFilePath);
+                    // The name comes from the output path without its extension, so it matches
+                    // the new file rather than the source.
+                    String filenameGCode = writeEncodedFilenameText(newGcodeFilepath);
+                    // The output order is image lines, then file name lines, then the original
+                    // G-code unchanged.
+                    String recastedGcode = imageGCode + filenameGCode + str;
+                    sw.Write(recastedGcode);
 
-            sr.Close();
-            sw.Close();
+                    sr.Close();
+                    sw.Close();
+                }
+            }
         }
     }
 }
