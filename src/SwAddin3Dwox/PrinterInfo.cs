@@ -168,10 +168,9 @@ namespace SwAddin3Dwox
                 else
                 {
                     // Rounds remains/total to tenths of the gauge. Convert.ToInt32 rounds to
-                    // nearest (ties to even) after the +0.5, so 320 of 1000 gives 3.7 and lights 4
-                    // segments, and 500 of 1000 gives 5.5 and lights 6. A value above 10 lights
-                    // all ten.
-                    materialRemainScale = Convert.ToInt32((Convert.ToDouble(remains) * 10.0) / Convert.ToDouble(totalLength) + 0.5);
+                    // nearest (ties to even), so 320 of 1000 gives 3.2 and lights 3 segments, and
+                    // 500 of 1000 lights 5. A value above 10 lights all ten.
+                    materialRemainScale = Convert.ToInt32((Convert.ToDouble(remains) * 10.0) / Convert.ToDouble(totalLength));
                 }
 
                 // An empty colour falls back to the grey so the split below still finds three

@@ -109,10 +109,10 @@ namespace SwAddin3Dwox.Tests
                 {
                     PrinterInfo info = s.Addin.Pmp.a_prtInfo;
                     Func<int> lit = () => Enumerable.Range(0, 10).Count(i => info.Controls.Find("fila" + i, true)[0].BackColor == Color.FromArgb(255, 30, 144, 255));
-                    // 700 of 1000 is 7.5 tenths after the half added for rounding: 8 segments.
-                    Assert.Equal(8, lit());
+                    // 700 of 1000 is 7 tenths: 7 segments.
+                    Assert.Equal(7, lit());
                     Assert.Equal("PLA", info.Controls.Find("material", true)[0].Text);
-                    WithStatus(s, "USB0001", "remains", "320", () => { s.Page.SelectComboItem(PrintPMP.printerValueID, 0); Assert.Equal(4, lit()); });
+                    WithStatus(s, "USB0001", "remains", "320", () => { s.Page.SelectComboItem(PrintPMP.printerValueID, 0); Assert.Equal(3, lit()); });
                     WithStatus(s, "USB0001", "length", "0", () => { s.Page.SelectComboItem(PrintPMP.printerValueID, 0); Assert.Equal(0, lit()); });
                 }
             });
