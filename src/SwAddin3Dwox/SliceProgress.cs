@@ -116,10 +116,16 @@ namespace SwAddin3Dwox
                 // The handle keeps the delegate from being collected while native code holds its
                 // pointer. After Free the engine must not call back again.
                 System.Runtime.InteropServices.GCHandle pinnedDelegate = System.Runtime.InteropServices.GCHandle.Alloc(cs);
-                RegCallback(cs);
-                // Overwrites the flag set in startSlicing with the engine's own result.
-                this.success = run(this.stlpath, this.num_mesh, this.inipath, this.machinePath, this.startEndPath, this.gcodepath);
-                pinnedDelegate.Free();
+                try
+                {
+                    RegCallback(cs);
+                    // Overwrites the flag set in startSlicing with the engine's own result.
+                    this.success = run(this.stlpath, this.num_mesh, this.inipath, this.machinePath, this.startEndPath, this.gcodepath);
+                }
+                finally
+                {
+                    pinnedDelegate.Free();
+                }
             }
 			catch (Exception ex)
 			{
@@ -137,10 +143,9 @@ namespace SwAddin3Dwox
 			try
 			{
                     slicingThread = new Thread(new ThreadStart(this.Slicing));
-                    slicingThread.Start();
-                    // This only means the thread started. Slicing later replaces it with the
-                    // engine result.
+                    // Set before the thread starts, so Slicing's engine result always replaces it.
                     this.success = true;
+                    slicingThread.Start();
 			}
 			catch (Exception ex)
 			{
