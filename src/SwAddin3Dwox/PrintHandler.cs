@@ -617,10 +617,12 @@ namespace SwAddin3Dwox
                             string content = r.ReadToEnd();
                             // The destination is overwritten if it already exists. Write errors
                             // that are IOExceptions are shown in a message box.
-                            StreamWriter w = new StreamWriter(sfd.FileName);
-                            w.Write(content);
-                            r.Close();
-                            w.Close();
+                            using (StreamWriter w = new StreamWriter(sfd.FileName))
+                            {
+                                w.Write(content);
+                                r.Close();
+                                w.Close();
+                            }
 
                             MessageBox.Show("G-code file saved successfully.", "Information", MessageBoxButtons.OK, MessageBoxIcon.Information);
 
