@@ -63,10 +63,6 @@ namespace SwAddin3Dwox
             if (latestVersion == "")
                 return false;
 
-            // With no known current version, any valid-looking server reply offers an update.
-            if (currentVersion == "")
-                return true;
-
             // The server answers with these text markers instead of a version. Replies over 50
             // characters are not treated as a version either.
             if (latestVersion == "No Type" || latestVersion == "Invalid Type" || latestVersion == "No Result")
@@ -77,6 +73,10 @@ namespace SwAddin3Dwox
             {
                 return false;
             }
+
+            // With no known current version, any valid-looking server reply offers an update.
+            if (currentVersion == "")
+                return true;
 
 
             if (currentVersion == latestVersion)
