@@ -65,7 +65,7 @@ namespace SwAddin3Dwox
             }
             // Both tabs' uniform checkboxes and isUniform are set to the same value, so mm scaling
             // from either tab follows the same choice.
-            if(id==1204 || id == 2204)
+            if(id == PrintPMP.uniformChkID || id == PrintPMP.a_uniformChkID)
             {
                 m_PMP.uniformChk.Checked = status;
                 m_PMP.a_uniformChk.Checked = status;
@@ -118,13 +118,13 @@ namespace SwAddin3Dwox
         {
             // The printer combos on the two tabs are mirrored in both directions before the
             // printer info is applied, so switching tabs never shows a different printer.
-            if(id == 1102 || id == 2102)
+            if(id == PrintPMP.printerValueID || id == PrintPMP.a_printerValueID)
             {
-                if(id == 1102)
+                if(id == PrintPMP.printerValueID)
                 {
                     m_PMP.a_printerValue.CurrentSelection = m_PMP.printerValue.CurrentSelection;
                 }
-                else if(id == 2102)
+                else if(id == PrintPMP.a_printerValueID)
                 {
                     m_PMP.printerValue.CurrentSelection = m_PMP.a_printerValue.CurrentSelection;
                 }
@@ -132,17 +132,17 @@ namespace SwAddin3Dwox
                 m_PMP.setPrinterInfo(item);
                 
             }
-            else if (id == 1104)
+            else if (id == PrintPMP.materialValueID)
             {
                 // The last argument selects which profile is updated: 0 for the easy tab's
                 // material, 1 for the advanced tab's.
-                m_PMP.SetProfileValueByMaterial(m_PMP.materialValue.CurrentSelection, 0);
+                m_PMP.SetProfileValueByMaterial(m_PMP.materialValue.CurrentSelection, (int)MODE.EASY);
             }
-            else if (id == 2104)
+            else if (id == PrintPMP.a_materialValueID)
             {
-                m_PMP.SetProfileValueByMaterial(m_PMP.a_materialValue.CurrentSelection, 1);
+                m_PMP.SetProfileValueByMaterial(m_PMP.a_materialValue.CurrentSelection, (int)MODE.ADVANCED);
             }
-            else if (id == 2124)
+            else if (id == PrintPMP.a_InfillPatternValueID)
             {
                 // Item indices follow the combo's order, and an index outside 0 to 5 leaves the
                 // fill pattern unchanged. This rule holds for the support and adhesion combos too.
@@ -173,7 +173,7 @@ namespace SwAddin3Dwox
             }
 
 
-            else if (id == 1114)
+            else if (id == PrintPMP.supportValueID)
             {
                 // Id 1114 writes to sliceProfile and id 2114 writes to a_sliceProfile, so each
                 // tab's support choice stays in its own profile.
@@ -190,7 +190,7 @@ namespace SwAddin3Dwox
                     userAddin.sliceProfile.support.value = (double)SUPPORT_GENERATION_TYPE.EVERYWHERE;
                 }
             }
-            else if (id == 2114)
+            else if (id == PrintPMP.a_supportValueID)
             {
                 if (item == 0)
                 {
@@ -205,7 +205,7 @@ namespace SwAddin3Dwox
                     userAddin.a_sliceProfile.support.value = (double)SUPPORT_GENERATION_TYPE.EVERYWHERE;
                 }
             }
-            else if (id == 2137)
+            else if (id == PrintPMP.a_platformAdhesionValueID)
             {
                 if (item == 0)
                 {
@@ -260,7 +260,7 @@ namespace SwAddin3Dwox
             }
             else if (id == PrintPMP.a_resetButtonID)
             {
-                m_PMP.SetProfileValueByMaterial(m_PMP.a_materialValue.CurrentSelection, 1);
+                m_PMP.SetProfileValueByMaterial(m_PMP.a_materialValue.CurrentSelection, (int)MODE.ADVANCED);
             }
         }
 
@@ -284,22 +284,22 @@ namespace SwAddin3Dwox
 
             // Ids in the 1xxx range and in the 2xxx range are matching controls on the two tabs,
             // so both are routed to the same viewer action.
-            if(id==1209 || id==2209)
+            if(id == PrintPMP.rotationXValueID || id == PrintPMP.a_rotationXValueID)
             {
                 userAddin.stlViewer.GetViewer.SelectedVolumeRotate_X(val);
                 userAddin.stlViewer.UpdateInform(userAddin.stlViewer.GetViewer.GetSelectedVolumeIndex());
             }
-            else if(id==1210 || id == 2210)
+            else if(id == PrintPMP.rotationYValueID || id == PrintPMP.a_rotationYValueID)
             {
                 userAddin.stlViewer.GetViewer.SelectedVolumeRotate_Y(val);
                 userAddin.stlViewer.UpdateInform(userAddin.stlViewer.GetViewer.GetSelectedVolumeIndex());
             }
-            else if(id==1211 || id == 2211)
+            else if(id == PrintPMP.rotationZValueID || id == PrintPMP.a_rotationZValueID)
             {
                 userAddin.stlViewer.GetViewer.SelectedVolumeRotate_Z(val);
                 userAddin.stlViewer.UpdateInform(userAddin.stlViewer.GetViewer.GetSelectedVolumeIndex());
             }
-            else if(id==1216 || id==2216)
+            else if(id == PrintPMP.scaleValueID || id == PrintPMP.a_scaleValueID)
             {
                 // The percentage is turned into a factor, so 150 becomes 1.5. Percentage scaling
                 // always passes true as its last argument, while the mm scaling below passes
@@ -307,19 +307,19 @@ namespace SwAddin3Dwox
                 userAddin.stlViewer.GetViewer.SelectedVolumeScale2(val / 100, 0, true);
                 userAddin.stlViewer.UpdateInform(userAddin.stlViewer.GetViewer.GetSelectedVolumeIndex());
             }
-            else if(id==1205 || id==2205)
+            else if(id == PrintPMP.sizeXValueID || id == PrintPMP.a_sizeXValueID)
             {
                 // The number box value is multiplied by 1000 to give mm. Axis 0, 1 and 2 are sent
                 // by ids 1205, 1206 and 1207 and their 2xxx partners.
                 userAddin.stlViewer.GetViewer.SelectedVolumeScale2_mm(val * 1000, 0, this.isUniform);
                 userAddin.stlViewer.UpdateInform(userAddin.stlViewer.GetViewer.GetSelectedVolumeIndex());
             }
-            else if(id==1206 || id==2206)
+            else if(id == PrintPMP.sizeYValueID || id == PrintPMP.a_sizeYValueID)
             {
                 userAddin.stlViewer.GetViewer.SelectedVolumeScale2_mm(val * 1000, 1, this.isUniform);
                 userAddin.stlViewer.UpdateInform(userAddin.stlViewer.GetViewer.GetSelectedVolumeIndex());
             }
-            else if(id==1207 || id==2207)
+            else if(id == PrintPMP.sizeZValueID || id == PrintPMP.a_sizeZValueID)
             {
                 userAddin.stlViewer.GetViewer.SelectedVolumeScale2_mm(val * 1000, 2, this.isUniform);
                 userAddin.stlViewer.UpdateInform(userAddin.stlViewer.GetViewer.GetSelectedVolumeIndex());
@@ -335,9 +335,9 @@ namespace SwAddin3Dwox
         {
             // Options 1110, 1111 and 1112 are quality, standard and speed. Material index 0 loads
             // the PLA preset, and any other index loads ABS.
-            if(id == 1110)
+            if(id == PrintPMP.FineModeID)
             {
-                m_PMP.easy_mode = 0;
+                m_PMP.easy_mode = (int)EASY_MODE.FINE;
                 if(m_PMP.materialValue.CurrentSelection == 0)
                 {
                     if (!userAddin.sliceProfile.LoadSliceProfile(userAddin.currentPath + "\\profile\\" + userAddin.mModel + "\\profile_setting_easy_quality_PLA.ini"))
@@ -355,9 +355,9 @@ namespace SwAddin3Dwox
                     }
                 }
             }
-            else if(id == 1111)
+            else if(id == PrintPMP.NormalModeID)
             {
-                m_PMP.easy_mode = 1;
+                m_PMP.easy_mode = (int)EASY_MODE.NORMAL;
                 if(m_PMP.materialValue.CurrentSelection == 0)
                 {
                     if (!userAddin.sliceProfile.LoadSliceProfile(userAddin.currentPath + "\\profile\\" + userAddin.mModel + "\\profile_setting_easy_standard_PLA.ini"))
@@ -375,9 +375,9 @@ namespace SwAddin3Dwox
                     }
                 }
             }
-            else if(id == 1112)
+            else if(id == PrintPMP.FastModeID)
             {
-                m_PMP.easy_mode = 2;
+                m_PMP.easy_mode = (int)EASY_MODE.FAST;
                 if(m_PMP.materialValue.CurrentSelection == 0)
                 {
                     if (!userAddin.sliceProfile.LoadSliceProfile(userAddin.currentPath + "\\profile\\" + userAddin.mModel + "\\profile_setting_easy_speed_PLA.ini"))
@@ -470,14 +470,14 @@ namespace SwAddin3Dwox
            
             // Tab 1 is easy mode (mode 0) and tab 2 is advanced mode (mode 1). Slice reads mode to
             // choose which profile to save.
-            if (Id == 1)
+            if (Id == PrintPMP.easyModeTabID)
             {
-                m_PMP.mode = 0;
+                m_PMP.mode = (int)MODE.EASY;
                 this.m_PMP.UpdateSliceProfileToPMPcontroller();
             }
-            else if (Id == 2)
+            else if (Id == PrintPMP.advancedModeTabID)
             {
-                m_PMP.mode = 1;
+                m_PMP.mode = (int)MODE.ADVANCED;
                 this.m_PMP.UpdateSliceProfileToPMPcontroller();
             }
             return true;
@@ -538,7 +538,7 @@ namespace SwAddin3Dwox
                     MessageBox.Show("The object is out of printable range.", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     return false;
                 }
-                if (m_PMP.mode == 0)
+                if (m_PMP.mode == (int)MODE.EASY)
                 {
                     // Easy mode reloads the preset profile for the chosen quality and material
                     // before the controls are copied in, so the saved recent profile is built on
@@ -549,7 +549,7 @@ namespace SwAddin3Dwox
                     // reads that file as inipath, so the save has to come before startSlicing.
                     userAddin.sliceProfile.SaveSliceProfileToFile(userAddin.currentPath + "\\profile\\" + userAddin.mModel + "\\recent_profile_setting_value.ini");
                 }
-                else if (m_PMP.mode == 1)
+                else if (m_PMP.mode == (int)MODE.ADVANCED)
                 {
                     m_PMP.UpdatePMPcontrollerToSliceProfile();
                     userAddin.a_sliceProfile.SaveSliceProfileToFile(userAddin.currentPath + "\\profile\\" + userAddin.mModel + "\\recent_profile_setting_value.ini");
@@ -747,7 +747,7 @@ namespace SwAddin3Dwox
         {
             if (m_PMP.FineModeValue.Checked)
             {
-                m_PMP.easy_mode = 0;
+                m_PMP.easy_mode = (int)EASY_MODE.FINE;
                 if (m_PMP.materialValue.CurrentSelection == 0)
                 {
                     if (!userAddin.sliceProfile.LoadSliceProfile(userAddin.currentPath + "\\profile\\" + userAddin.mModel + "\\profile_setting_easy_quality_PLA.ini"))
@@ -767,7 +767,7 @@ namespace SwAddin3Dwox
             }
             else if (m_PMP.NormalModeValue.Checked)
             {
-                m_PMP.easy_mode = 1;
+                m_PMP.easy_mode = (int)EASY_MODE.NORMAL;
                 if (m_PMP.materialValue.CurrentSelection == 0)
                 {
                     if (!userAddin.sliceProfile.LoadSliceProfile(userAddin.currentPath + "\\profile\\" + userAddin.mModel + "\\profile_setting_easy_standard_PLA.ini"))
@@ -787,7 +787,7 @@ namespace SwAddin3Dwox
             }
             else
             {
-                m_PMP.easy_mode = 2;
+                m_PMP.easy_mode = (int)EASY_MODE.FAST;
                 if (m_PMP.materialValue.CurrentSelection == 0)
                 {
                     if (!userAddin.sliceProfile.LoadSliceProfile(userAddin.currentPath + "\\profile\\" + userAddin.mModel + "\\profile_setting_easy_speed_PLA.ini"))

@@ -311,11 +311,11 @@ namespace SwAddin3Dwox
 
             // Mode 0 and mode 1 read different material selectors. Any other mode blocks the
             // print.
-            if (userAddin.Pmp.mode == 0)
+            if (userAddin.Pmp.mode == (int)MODE.EASY)
             {
                 currentPrintMaterialIndex = userAddin.Pmp.materialValue.CurrentSelection;
             }
-            else if (userAddin.Pmp.mode == 1)
+            else if (userAddin.Pmp.mode == (int)MODE.ADVANCED)
             {
                 currentPrintMaterialIndex = userAddin.Pmp.a_materialValue.CurrentSelection;
             }

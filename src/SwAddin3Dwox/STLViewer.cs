@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Forms;
 using SolidWorks.Interop.sldworks;
 
@@ -140,15 +141,15 @@ namespace SwAddin3Dwox
 		{
 			// Wraps into [0, 2π], keeping both ends. For example, -1 becomes 5.2832 and 7 becomes
 			// 0.7168. NaN passes through unchanged, and an infinite value never leaves the loop.
-			while ((rad < 0.0) || (rad > 6.283185307179586))
+			while ((rad < 0.0) || (rad > Math.PI * 2))
 			{
 				if (rad < 0.0)
 				{
-					rad += 6.283185307179586;
+					rad += Math.PI * 2;
 				}
 				else
 				{
-					rad -= 6.283185307179586;
+					rad -= Math.PI * 2;
 				}
 
 			}

@@ -163,7 +163,7 @@ namespace SwAddin3Dwox
             // combination emits the same Z-0.15.
             if (sliceProfile.filament_material == "ABS")
             {
-                if (sliceProfile.platform_adhesion.value == 2)
+                if (sliceProfile.platform_adhesion.value == (double)PLATFORM_ADHESION.RAFT)
                 {
                     return_str = "M206 X0.0 Y0.0 Z-0.15\t\t;Offset z direction\n\n";
                 }
@@ -174,7 +174,7 @@ namespace SwAddin3Dwox
             }
             else
             {
-                if (sliceProfile.platform_adhesion.value == 2)
+                if (sliceProfile.platform_adhesion.value == (double)PLATFORM_ADHESION.RAFT)
                 {
                     return_str = ";Not applied Z offset function\n\n";
                 }
