@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 namespace GCodeViewer64Lib
 {
     /// <summary>
-    /// Represends the method that will handle the event raised by this interface. 
+    /// Represents the method that will handle the event raised by this interface. 
     /// </summary>
     public delegate void IGCodeViewer64Events_printButtonEventHandler();
 }

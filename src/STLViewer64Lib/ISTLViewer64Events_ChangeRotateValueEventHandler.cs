@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 namespace STLViewer64Lib
 {
     /// <summary>
-    /// Represends the method that will handle the event raised by this interface. 
+    /// Represents the method that will handle the event raised by this interface. 
     /// </summary>
     public delegate void ISTLViewer64Events_ChangeRotateValueEventHandler([In] double p_rad, [In] double p_axis_x, [In] double p_axis_y, [In] double p_axis_z);
 }

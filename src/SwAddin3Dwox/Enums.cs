@@ -44,7 +44,7 @@ namespace SwAddin3Dwox
     public enum SUPPORT_GENERATION_TYPE
     {
         NONE,
-        TOUCHING_BUIDPLATE,
+        TOUCHING_BUILDPLATE,
         EVERYWHERE
     }
 }

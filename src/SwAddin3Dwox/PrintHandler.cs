@@ -183,7 +183,7 @@ namespace SwAddin3Dwox
                 }
                 else if(item == 1)
                 {
-                    userAddin.sliceProfile.support.value = (double)SUPPORT_GENERATION_TYPE.TOUCHING_BUIDPLATE;
+                    userAddin.sliceProfile.support.value = (double)SUPPORT_GENERATION_TYPE.TOUCHING_BUILDPLATE;
                 }
                 else if(item == 2)
                 {
@@ -198,7 +198,7 @@ namespace SwAddin3Dwox
                 }
                 else if (item == 1)
                 {
-                    userAddin.a_sliceProfile.support.value = (double)SUPPORT_GENERATION_TYPE.TOUCHING_BUIDPLATE;
+                    userAddin.a_sliceProfile.support.value = (double)SUPPORT_GENERATION_TYPE.TOUCHING_BUILDPLATE;
                 }
                 else if (item == 2)
                 {
@@ -572,7 +572,7 @@ namespace SwAddin3Dwox
                 slcProgress.inipath = userAddin.currentPath + "\\profile\\" + userAddin.mModel + "\\recent_profile_setting_value.ini";
                 slcProgress.machinePath = userAddin.currentPath + "\\profile\\" + userAddin.mModel + "\\machine_setting_value.ini";
                 slcProgress.startEndPath = userAddin.currentPath + "\\profile\\" + userAddin.mModel + "\\profile_start_end_code.ini";
-                slcProgress.gcodepath = userAddin.TempDicrectory + "\\temp.gcode";
+                slcProgress.gcodepath = userAddin.TempDirectory + "\\temp.gcode";
                 slcProgress.startSlicing();
                 // startSlicing runs before ShowDialog, so the work starts first and the modal
                 // dialog then blocks until it ends; success is read only after the dialog closes.

@@ -5,10 +5,10 @@ namespace SwAddin3Dwox
     public partial class STLViewer
     {
         //==========================================================================================
-        // Function name	: CreatModelView
+        // Function name	: CreateModelView
         // Description     	: add the "3D Viewer" tab to the active part and join the viewer's events
         //==========================================================================================
-        public void CreatModelView()
+        public void CreateModelView()
         {
             iSwApp = userAddin.SwApp;
             printPage = userAddin.Pmp;

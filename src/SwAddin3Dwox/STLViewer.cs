@@ -22,7 +22,7 @@ namespace SwAddin3Dwox
 		{
             userAddin = addin;
 			if(userAddin != null)
-				CreatModelView();
+				CreateModelView();
 			else
 				MessageBox.Show("SwAddin not set.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
 		}
@@ -38,7 +38,7 @@ namespace SwAddin3Dwox
 
         //==========================================================================================
         // Function name	: DeleteModelView
-        // Description     	: delet modelview and activate 3D modeling mode
+        // Description     	: delete modelview and activate 3D modeling mode
         //==========================================================================================
 		public void DeleteModelView()
 		{
@@ -90,7 +90,7 @@ namespace SwAddin3Dwox
 
 		//==========================================================================================
 		// Function name	: setAllMenuEnabled
-		// Description     	: enable of disable all addin menu
+		// Description     	: enable or disable all addin menu
 		//==========================================================================================
 		public void setAllMenuEnabled(bool tf)
 		{
@@ -116,17 +116,17 @@ namespace SwAddin3Dwox
 			{
 				// The viewer takes the new absolute angle, which is the page value plus rad, not
 				// the step.
-				Totalval = chagneValidValue(printPage.rotationXValue.Value + rad);
+				Totalval = changeValidValue(printPage.rotationXValue.Value + rad);
 				GetViewer.SelectedVolumeRotate_X(Totalval);
 			}
 			if (axis_y == 1)
 			{
-				Totalval = chagneValidValue(printPage.rotationYValue.Value + rad);
+				Totalval = changeValidValue(printPage.rotationYValue.Value + rad);
 				GetViewer.SelectedVolumeRotate_Y(Totalval);
 			}
 			if (axis_z == 1)
 			{
-				Totalval = chagneValidValue(printPage.rotationZValue.Value + rad);
+				Totalval = changeValidValue(printPage.rotationZValue.Value + rad);
 				GetViewer.SelectedVolumeRotate_Z(Totalval);
 			}
 			UpdateInform(GetViewer.GetSelectedVolumeIndex());
@@ -134,10 +134,10 @@ namespace SwAddin3Dwox
 		}
 
 		//==========================================================================================
-		// Function name	: chagneValidValue
-		// Description     	: change vlid value
+		// Function name	: changeValidValue
+		// Description     	: wrap the angle into [0, 2π]
 		//==========================================================================================
-		public double chagneValidValue(double rad)
+		public double changeValidValue(double rad)
 		{
 			// Wraps into [0, 2π], keeping both ends. For example, -1 becomes 5.2832 and 7 becomes
 			// 0.7168. NaN passes through unchanged, and an infinite value never leaves the loop.

@@ -43,7 +43,7 @@ namespace SwAddin3Dwox
         public string currentVersion;
         public string mModel;
         public string docTitleWithoutExtension;
-        public string TempDicrectory;
+        public string TempDirectory;
         public string saveFileWithoutExtension;
 
         public int mCurrentIdx = -1;
@@ -145,8 +145,8 @@ namespace SwAddin3Dwox
             }
 
             docTitleWithoutExtension = Path.GetFileNameWithoutExtension(swModel.GetTitle());
-            TempDicrectory = Path.GetTempPath().TrimEnd(Path.DirectorySeparatorChar);
-            saveFileWithoutExtension = Path.Combine(TempDicrectory, docTitleWithoutExtension);
+            TempDirectory = Path.GetTempPath().TrimEnd(Path.DirectorySeparatorChar);
+            saveFileWithoutExtension = Path.Combine(TempDirectory, docTitleWithoutExtension);
 
             int errors = 0;
             int warnings = 0;

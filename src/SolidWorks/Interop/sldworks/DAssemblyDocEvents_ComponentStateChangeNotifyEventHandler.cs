@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 namespace SolidWorks.Interop.sldworks
 {
     /// <summary>
-    /// Represends the method that will handle the event raised by this interface. 
+    /// Represents the method that will handle the event raised by this interface. 
     /// </summary>
     public delegate int DAssemblyDocEvents_ComponentStateChangeNotifyEventHandler([MarshalAs(UnmanagedType.IDispatch)] Object componentModel, Int16 oldCompState, Int16 newCompState);
 }

@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 namespace SolidWorks.Interop.sldworks
 {
     /// <summary>
-    /// Represends the method that will handle the event raised by this interface. 
+    /// Represents the method that will handle the event raised by this interface. 
     /// </summary>
     public delegate int DPartDocEvents_NewSelectionNotifyEventHandler();
 }
