@@ -3,8 +3,6 @@ using SolidWorks.Interop.sldworks;
 using SolidWorks.Interop.swpublished;
 using System.Diagnostics;
 using System.Windows.Forms;
-using D = System.Diagnostics.Debug;
-using DR = System.Windows.Forms.DrawToolTipEventArgs;
 using System;
 using System.IO;
 using GCodeViewer64Lib;
@@ -95,8 +93,8 @@ namespace SwAddin3Dwox
             // reason, so the user is returned to the part even after a cancel.
             userAddin.stlViewer.DeleteModelView();
             {
-                int a = 0;
-                iSwApp.ActivateDoc2(userAddin.docTitleWithoutExtension, false, ref a);
+                int errors = 0;
+                iSwApp.ActivateDoc2(userAddin.docTitleWithoutExtension, false, ref errors);
                 swModel = (ModelDoc2)iSwApp.IActiveDoc2;
                 swView = swModel.ModelViewManager;
                 swView.ActivateModelTab();
@@ -559,10 +557,10 @@ namespace SwAddin3Dwox
                 int num_mesh = userAddin.stlViewer.GetViewer.SaveModels(userAddin.saveFileWithoutExtension + ".STL");
                 userAddin.stlViewer.GetViewer.SaveThumbnail(userAddin.saveFileWithoutExtension + ".png");
 
-                int add = 0;
+                int errors = 0;
                 // The CAD document is activated again before slicing, so the modal progress dialog
                 // runs with the part document active.
-                iSwApp.ActivateDoc2(userAddin.docTitleWithoutExtension, false, ref add);
+                iSwApp.ActivateDoc2(userAddin.docTitleWithoutExtension, false, ref errors);
                 ModelDoc2 swModel = (ModelDoc2)iSwApp.IActiveDoc2;
                 ModelViewManager swView = swModel.ModelViewManager;
 
