@@ -24,7 +24,6 @@ namespace SwAddin3Dwox
         private string[] printers;
 
         public int mode = (int)MODE.EASY;
-        private const double pi = 3.141592653589793;
 
         public int easy_mode = (int)EASY_MODE.NORMAL;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.IO;
-using System.Windows;
 using System.Windows.Forms;
 
 namespace SwAddin3Dwox
@@ -347,9 +346,9 @@ namespace SwAddin3Dwox
                     s = "";
                
                     string s_value;
-                    double value = 0.0f;
-                    double min = 0.0f;
-                    double max = 0.0f;
+                    double value = 0.0;
+                    double min = 0.0;
+                    double max = 0.0;
 
                     string s_all_data = sr.ReadLine();
 

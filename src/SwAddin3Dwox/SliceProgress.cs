@@ -115,7 +115,7 @@ namespace SwAddin3Dwox
                 CScallback cs = new CScallback(setValue);
                 // The handle keeps the delegate from being collected while native code holds its
                 // pointer. After Free the engine must not call back again.
-                System.Runtime.InteropServices.GCHandle pinnedDelegate = System.Runtime.InteropServices.GCHandle.Alloc(cs);
+                GCHandle pinnedDelegate = GCHandle.Alloc(cs);
                 try
                 {
                     RegCallback(cs);

@@ -43,8 +43,7 @@ namespace SwAddin3Dwox
             try
             {
                 WebClient client = new WebClient();
-                string r = client.DownloadString("http://updates.example/checkDesktopVersion?type=SWADDIN");
-                return r;
+                return client.DownloadString("http://updates.example/checkDesktopVersion?type=SWADDIN");
             }
             catch
             {
