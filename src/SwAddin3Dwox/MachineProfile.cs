@@ -181,14 +181,14 @@ namespace SwAddin3Dwox
         /// </summary>
         public bool LoadMachineProfile(string filePath)
         {
-            FileInfo sliceProfileFile = new FileInfo(filePath);
+            FileInfo machineProfileFile = new FileInfo(filePath);
 
-            if (sliceProfileFile.Exists == false)
+            if (machineProfileFile.Exists == false)
             {
                 MessageBox.Show("slice profile loading failure!!");
                 return false;
             }
-            StreamReader reader = sliceProfileFile.OpenText();
+            StreamReader reader = machineProfileFile.OpenText();
             try
             {
                 // Peek returns -1 at end of stream, which ends the loop.

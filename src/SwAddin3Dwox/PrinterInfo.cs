@@ -181,10 +181,10 @@ namespace SwAddin3Dwox
                     filaColorRGB = defaultColorR.ToString() + "," + defaultColorG.ToString() + "," + defaultColorB.ToString();
                 }
 
-                string[] s = filaColorRGB.Split(',');
-                filaColorR = int.Parse(s[0]);
-                filaColorG = int.Parse(s[1]);
-                filaColorB = int.Parse(s[2]);
+                string[] rgb = filaColorRGB.Split(',');
+                filaColorR = int.Parse(rgb[0]);
+                filaColorG = int.Parse(rgb[1]);
+                filaColorB = int.Parse(rgb[2]);
 
                 int lineCount = 0;
 

@@ -978,8 +978,8 @@ namespace SwAddin3Dwox
                 // Only the support angle is rounded, to two decimals, before it is written. For
                 // example, 45.678 is saved as 45.68, and loading that file gives 45.68, not the
                 // original value.
-                double y = Math.Round(support_angle.value, 2);
-                sw1.WriteLine("support_angle(deg): {0} {1} {2}", y.ToString("G", CultureInfo.InvariantCulture)
+                double roundedSupportAngle = Math.Round(support_angle.value, 2);
+                sw1.WriteLine("support_angle(deg): {0} {1} {2}", roundedSupportAngle.ToString("G", CultureInfo.InvariantCulture)
                                                               , support_angle.min.ToString("G", CultureInfo.InvariantCulture)
                                                               , support_angle.max.ToString("G", CultureInfo.InvariantCulture));
 

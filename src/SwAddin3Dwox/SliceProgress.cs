@@ -20,10 +20,10 @@ namespace SwAddin3Dwox
         public static extern bool stopEngine();
 
         /// <summary>
-        /// E carries the stage: 0 to 3 are the four slicing stages, 10 means preparing and 100
+        /// For stage, 0 to 3 are the four slicing stages, 10 means preparing and 100
         /// closes the dialog.
         /// </summary>
-        public delegate void CScallback(int val, int max_val, int E);
+        public delegate void CScallback(int val, int max_val, int stage);
         [DllImport("SliceEngine.dll")]
         private static extern void RegCallback(CScallback cb);
 
@@ -37,31 +37,31 @@ namespace SwAddin3Dwox
 
 		private Thread slicingThread = null;
 
-        private delegate void setValueDelegate(int val, int max_val, int E);
+        private delegate void setValueDelegate(int val, int max_val, int stage);
         //==========================================================================================
         // Function name	: setValue
         // Description     	: set value of progress bar
         //==========================================================================================
-        private void setValue(int val, int max_val, int E)
+        private void setValue(int val, int max_val, int stage)
         {
             // The engine calls back on the slicing thread. Invoke hands the update to the UI
             // thread and waits for it, so the engine is held until the dialog has applied each
             // value.
             if (this.progressBar.InvokeRequired == true)
             {
-                this.Invoke(new setValueDelegate(setValue), new object[] { val, max_val, E });
+                this.Invoke(new setValueDelegate(setValue), new object[] { val, max_val, stage });
             }
             else
             {
                 // Preparing only reveals the cancel button. The progress bar stays hidden until
                 // the first stage value arrives.
-                if (E == 10)    // Preparing...
+                if (stage == 10)    // Preparing...
                 {
                     if (this.cancel_button.Visible == false)
                         this.cancel_button.Visible = true;
                     return;
                 }
-                else if (E == 100)    // Close Dialog
+                else if (stage == 100)    // Close Dialog
                 {
                     this.Close();
                     return;
@@ -77,22 +77,22 @@ namespace SwAddin3Dwox
                     this.progressBar.Maximum = max_val;
                 }
                 progressBar.Value = val;
-                if (E == 0)    // polygon state
+                if (stage == 0)    // polygon state
                 {
                     this.Text = "Slicing (1/4)";
                     status.Text = "Generating Polygons..";
                 }
-                else if (E == 1)    // inset state
+                else if (stage == 1)    // inset state
                 {
                     this.Text = "Slicing (2/4)";
                     status.Text = "Generating Inset..";
                 }
-                else if (E == 2)    // skin
+                else if (stage == 2)    // skin
                 {
                     this.Text = "Slicing (3/4)";
                     status.Text = "Generating Skins..";
                 }
-                else if (E == 3)    // export gcode
+                else if (stage == 3)    // export gcode
                 {
                     this.Text = "Slicing (4/4)";
                     status.Text = "Generating G-code..";
@@ -159,7 +159,7 @@ namespace SwAddin3Dwox
 		{
 			try
 			{
-                // This does not close the dialog. Closing waits for the engine to report E == 100.
+                // This does not close the dialog. Closing waits for the engine to report stage 100.
                 stopEngine();
                 this.success = false;
 			}

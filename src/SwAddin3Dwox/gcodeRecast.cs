@@ -21,34 +21,34 @@ namespace SwAddin3Dwox
             string filename = System.IO.Path.GetFileNameWithoutExtension(filePath);
 
             //base64(file_basename)
-            byte[] bin1 = System.Text.Encoding.UTF8.GetBytes(filename);
-            string b64 = System.Convert.ToBase64String(bin1);
+            byte[] filenameBytes = System.Text.Encoding.UTF8.GetBytes(filename);
+            string b64 = System.Convert.ToBase64String(filenameBytes);
 
             string return_str = string.Empty;
-            int filenameSegs = b64.Length;
-            int remain = filenameSegs;
-            int shortest_b64Segs = 80;
+            int b64Length = b64.Length;
+            int remain = b64Length;
+            int segmentLength = 80;
             // Line count is the ceiling of length/80. For example, 200 Base64 characters give
             // (199/80)+1 = 3 lines of 80, 80 and 40. An empty name still yields one line with an
             // empty segment.
-            int filenameStr = ((filenameSegs - 1) / shortest_b64Segs) + 1;
+            int lineCount = ((b64Length - 1) / segmentLength) + 1;
 
             return_str += Environment.NewLine;
 
-            for (int i = 0; i < filenameStr; i++)
+            for (int i = 0; i < lineCount; i++)
             {
-                if (remain >= shortest_b64Segs)
+                if (remain >= segmentLength)
                 {
-                    remain -= shortest_b64Segs;
+                    remain -= segmentLength;
                 }
                 else
                 {
-                    shortest_b64Segs = remain;
+                    segmentLength = remain;
                 }
-                // The start index uses the fixed 80, not shortest_b64Segs, because that value only
+                // The start index uses the fixed 80, not segmentLength, because that value only
                 // shrinks on the last pass.
-                string seg = b64.Substring(i * 80, shortest_b64Segs);
-                return_str += string.Format(";FILENAME[{0}/{1}] {2}", i + 1, filenameStr, seg);
+                string seg = b64.Substring(i * 80, segmentLength);
+                return_str += string.Format(";FILENAME[{0}/{1}] {2}", i + 1, lineCount, seg);
                 return_str += Environment.NewLine;
             }
 
@@ -71,27 +71,27 @@ namespace SwAddin3Dwox
             string b64 = System.Convert.ToBase64String(imageBytes);
 
             string return_str = string.Empty;
-            int imgSegs = b64.Length;
-            int remain = imgSegs;
-            int shortest_b64Segs = 80;
+            int b64Length = b64.Length;
+            int remain = b64Length;
+            int segmentLength = 80;
             // This uses the same 80-character split as the file name. For example, 1000 characters
             // give 13 lines, and the last one is 40 long.
-            int imgStr = ((imgSegs - 1) / shortest_b64Segs) + 1;
+            int lineCount = ((b64Length - 1) / segmentLength) + 1;
 
             return_str += Environment.NewLine;
 
-            for (int i = 0; i < imgStr; i++)
+            for (int i = 0; i < lineCount; i++)
             {
-                if (remain >= shortest_b64Segs)
+                if (remain >= segmentLength)
                 {
-                    remain -= shortest_b64Segs;
+                    remain -= segmentLength;
                 }
                 else
                 {
-                    shortest_b64Segs = remain;
+                    segmentLength = remain;
                 }
-                string seg = b64.Substring(i * 80, shortest_b64Segs);
-                return_str += string.Format(";IMAGE[{0}/{1}] {2}", i + 1, imgStr, seg);
+                string seg = b64.Substring(i * 80, segmentLength);
+                return_str += string.Format(";IMAGE[{0}/{1}] {2}", i + 1, lineCount, seg);
                 return_str += Environment.NewLine;
             }
 
