@@ -170,7 +170,7 @@ namespace SwAddin3Dwox
                     // Rounds remains/total to tenths of the gauge. Convert.ToInt32 rounds to
                     // nearest (ties to even), so 320 of 1000 gives 3.2 and lights 3 segments, and
                     // 500 of 1000 lights 5. A value above 10 lights all ten.
-                    materialRemainScale = Convert.ToInt32((Convert.ToDouble(remains) * 10.0) / Convert.ToDouble(totalLength));
+                    materialRemainScale = Convert.ToInt32(remains * 10.0 / totalLength);
                 }
 
                 // An empty colour falls back to the grey so the split below still finds three
