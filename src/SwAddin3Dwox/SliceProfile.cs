@@ -323,8 +323,8 @@ namespace SwAddin3Dwox
         /// </summary>
         public bool LoadSliceProfile(string filePath)
         {
-            FileInfo theSourceFile = new FileInfo(filePath);
-            if (theSourceFile.Exists == false)
+            FileInfo profileFile = new FileInfo(filePath);
+            if (profileFile.Exists == false)
             {
                 MessageBox.Show("slice profile loading failure!!");
                 return false;
@@ -332,27 +332,27 @@ namespace SwAddin3Dwox
 
             // Reading stops when Peek reports end of stream or when the empty-token check below
             // breaks out.
-            StreamReader sr = theSourceFile.OpenText();
+            StreamReader sr = profileFile.OpenText();
             try
             {
-                string s;
+                string key;
 
-                s = "";
+                key = "";
 
                 while (sr.Peek() >= 0)
                 {
-                    // s is cleared on each pass so a line handled in neither branch cannot reuse the
+                    // key is cleared on each pass so a line handled in neither branch cannot reuse the
                     // previous key.
-                    s = "";
+                    key = "";
                
-                    string s_value;
+                    string valueText;
                     double value = 0.0;
                     double min = 0.0;
                     double max = 0.0;
 
-                    string s_all_data = sr.ReadLine();
+                    string line = sr.ReadLine();
 
-                    string[] token = s_all_data.Split(' ');
+                    string[] token = line.Split(' ');
 
                     // An empty first token ends the whole load, not just this line, so any settings
                     // after a blank line or a line starting with a space are not read. Fields not
@@ -365,22 +365,22 @@ namespace SwAddin3Dwox
                     // 15" loads as value 15, min 0, max 0.
                     if (token.Length == 2)
                     {
-                        s = token[0];
-                        s_value = token[1];
+                        key = token[0];
+                        valueText = token[1];
                         // token[0] here is "filament_material:" with its colon, so comparing only the
                         // first 17 characters matches it. The material name must be one word with no
                         // spaces, or the line splits into more than two tokens and is parsed as a
                         // numeric four-token line.
-                        if (String.Compare(s, 0, "filament_material", 0, 17) == 0)
+                        if (String.Compare(key, 0, "filament_material", 0, 17) == 0)
                         {
-                            filament_material = s_value;
+                            filament_material = valueText;
                         }
                         else
                             value = double.Parse(token[1], CultureInfo.InvariantCulture);
                     }
                     else
                     {     
-                        s = token[0];
+                        key = token[0];
                         value = double.Parse(token[1], CultureInfo.InvariantCulture);
                         min = double.Parse(token[2], CultureInfo.InvariantCulture);
                         max = double.Parse(token[3], CultureInfo.InvariantCulture);                    
@@ -390,354 +390,354 @@ namespace SwAddin3Dwox
                     // written by the save method, such as "(mm):", is ignored. Any new key that is a
                     // prefix of another key must be placed after the longer one. Lines whose key
                     // matches nothing are skipped without notice.
-                    if (String.Compare(s, 0, "layer_height", 0, 12) == 0)
+                    if (String.Compare(key, 0, "layer_height", 0, 12) == 0)
                     {
                         SetProfileData(layer_height, value, min, max);                                                         
                     }
-                    else if (String.Compare(s, 0, "wall_thickness", 0, 14) == 0)
+                    else if (String.Compare(key, 0, "wall_thickness", 0, 14) == 0)
                     {
                         SetProfileData(wall_thickness, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "retraction_enable", 0, 17) == 0)
+                    else if (String.Compare(key, 0, "retraction_enable", 0, 17) == 0)
                     {
                         SetProfileData(retraction_enable, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "solid_layer_thickness", 0, 21) == 0)
+                    else if (String.Compare(key, 0, "solid_layer_thickness", 0, 21) == 0)
                     {
                         SetProfileData(solid_layer_thickness, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "fill_density", 0, 12) == 0)
+                    else if (String.Compare(key, 0, "fill_density", 0, 12) == 0)
                     {
                         SetProfileData(fill_density, value, min, max);
 
                     }
-                    else if (String.Compare(s, 0, "nozzle_size", 0, 11) == 0)
+                    else if (String.Compare(key, 0, "nozzle_size", 0, 11) == 0)
                     {
                         SetProfileData(nozzle_size, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "printer_speed", 0, 13) == 0)
+                    else if (String.Compare(key, 0, "printer_speed", 0, 13) == 0)
                     {
                         SetProfileData(print_speed, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "print_temperature:", 0, 18) == 0)
+                    else if (String.Compare(key, 0, "print_temperature:", 0, 18) == 0)
                     {
                         SetProfileData(print_temperature, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "print_temperature2", 0, 18) == 0)
+                    else if (String.Compare(key, 0, "print_temperature2", 0, 18) == 0)
                     {
                         SetProfileData(print_temperature2, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "print_temperature3", 0, 18) == 0)
+                    else if (String.Compare(key, 0, "print_temperature3", 0, 18) == 0)
                     {
                         SetProfileData(print_temperature3, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "print_temperature4", 0, 18) == 0)
+                    else if (String.Compare(key, 0, "print_temperature4", 0, 18) == 0)
                     {
                         SetProfileData(print_temperature4, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "print_temperature5", 0, 18) == 0)
+                    else if (String.Compare(key, 0, "print_temperature5", 0, 18) == 0)
                     {
                         SetProfileData(print_temperature5, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "print_bed_temperature", 0, 21) == 0)
+                    else if (String.Compare(key, 0, "print_bed_temperature", 0, 21) == 0)
                     {
                         SetProfileData(print_bed_temperature, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "platform_adhesion", 0, 17) == 0)
+                    else if (String.Compare(key, 0, "platform_adhesion", 0, 17) == 0)
                     {
                         SetProfileData(platform_adhesion, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "support_dual_extrusion", 0, 22) == 0)
+                    else if (String.Compare(key, 0, "support_dual_extrusion", 0, 22) == 0)
                     {
                         SetProfileData(support_dual_extrusion, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "wipe_tower_volume", 0, 17) == 0)
+                    else if (String.Compare(key, 0, "wipe_tower_volume", 0, 17) == 0)
                     {
                         SetProfileData(wipe_tower_volume, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "wipe_tower", 0, 10) == 0)
+                    else if (String.Compare(key, 0, "wipe_tower", 0, 10) == 0)
                     {
                         SetProfileData(wipe_tower, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "ooze_shield", 0, 11) == 0)
+                    else if (String.Compare(key, 0, "ooze_shield", 0, 11) == 0)
                     {
                         SetProfileData(ooze_shield, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "filament_diameter(", 0, 18) == 0)
+                    else if (String.Compare(key, 0, "filament_diameter(", 0, 18) == 0)
                     {
                         SetProfileData(filament_diameter, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "filament_diameter2", 0, 18) == 0)
+                    else if (String.Compare(key, 0, "filament_diameter2", 0, 18) == 0)
                     {
                         SetProfileData(filament_diameter2, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "filament_diameter3", 0, 18) == 0)
+                    else if (String.Compare(key, 0, "filament_diameter3", 0, 18) == 0)
                     {
                         SetProfileData(filament_diameter3, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "filament_diameter4", 0, 18) == 0)
+                    else if (String.Compare(key, 0, "filament_diameter4", 0, 18) == 0)
                     {
                         SetProfileData(filament_diameter4, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "filament_diameter5", 0, 18) == 0)
+                    else if (String.Compare(key, 0, "filament_diameter5", 0, 18) == 0)
                     {
                         SetProfileData(filament_diameter5, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "filament_flow", 0, 13) == 0)
+                    else if (String.Compare(key, 0, "filament_flow", 0, 13) == 0)
                     {
                         SetProfileData(filament_flow, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "retraction_speed", 0, 16) == 0)
+                    else if (String.Compare(key, 0, "retraction_speed", 0, 16) == 0)
                     {
                         SetProfileData(retraction_speed, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "retraction_amount", 0, 17) == 0)
+                    else if (String.Compare(key, 0, "retraction_amount", 0, 17) == 0)
                     {
                         SetProfileData(retraction_amount, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "retraction_dual_amount", 0, 22) == 0)
+                    else if (String.Compare(key, 0, "retraction_dual_amount", 0, 22) == 0)
                     {
                         SetProfileData(retraction_dual_amount, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "retraction_min_travle", 0, 21) == 0)
+                    else if (String.Compare(key, 0, "retraction_min_travle", 0, 21) == 0)
                     {
                         SetProfileData(retraction_min_travle, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "retraction_combing", 0, 18) == 0)
+                    else if (String.Compare(key, 0, "retraction_combing", 0, 18) == 0)
                     {
                         SetProfileData(retraction_combing, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "retraction_minimal_extrusion", 0, 28) == 0)
+                    else if (String.Compare(key, 0, "retraction_minimal_extrusion", 0, 28) == 0)
                     {
                         SetProfileData(retraction_minimal_extrusion, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "retraction_hop", 0, 14) == 0)
+                    else if (String.Compare(key, 0, "retraction_hop", 0, 14) == 0)
                     {
                         SetProfileData(retraction_hop, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "layer0_thickness", 0, 16) == 0)
+                    else if (String.Compare(key, 0, "layer0_thickness", 0, 16) == 0)
                     {
                         SetProfileData(bottom_thickness, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "layer0_width_factor", 0, 19) == 0)
+                    else if (String.Compare(key, 0, "layer0_width_factor", 0, 19) == 0)
                     {
                         SetProfileData(layer0_width_factor, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "object_sink", 0, 11) == 0)
+                    else if (String.Compare(key, 0, "object_sink", 0, 11) == 0)
                     {
                         SetProfileData(object_sink, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "overlap_dual", 0, 12) == 0)
+                    else if (String.Compare(key, 0, "overlap_dual", 0, 12) == 0)
                     {
                         SetProfileData(overlap_dual, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "travel_speed", 0, 12) == 0)
+                    else if (String.Compare(key, 0, "travel_speed", 0, 12) == 0)
                     {
                         SetProfileData(travel_speed, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "bottom_layer_speed", 0, 18) == 0)
+                    else if (String.Compare(key, 0, "bottom_layer_speed", 0, 18) == 0)
                     {
                         SetProfileData(bottom_layer_speed, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "infill_speed", 0, 12) == 0)
+                    else if (String.Compare(key, 0, "infill_speed", 0, 12) == 0)
                     {
                         SetProfileData(infill_speed, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "solidarea_speed", 0, 15) == 0)
+                    else if (String.Compare(key, 0, "solidarea_speed", 0, 15) == 0)
                     {
                         SetProfileData(solidarea_speed, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "inset0_speed", 0, 12) == 0)
+                    else if (String.Compare(key, 0, "inset0_speed", 0, 12) == 0)
                     {
                         SetProfileData(inset0_speed, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "insetx_speed", 0, 12) == 0)
+                    else if (String.Compare(key, 0, "insetx_speed", 0, 12) == 0)
                     {
                         SetProfileData(insetx_speed, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "cool_min_layer_time", 0, 19) == 0)
+                    else if (String.Compare(key, 0, "cool_min_layer_time", 0, 19) == 0)
                     {
                         SetProfileData(cool_min_layer_time, value, min, max);
 
                     }
-                    else if (String.Compare(s, 0, "fan_enabled", 0, 11) == 0)
+                    else if (String.Compare(key, 0, "fan_enabled", 0, 11) == 0)
                     {
                         SetProfileData(fan_enabled, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "skirt_line_count", 0, 16) == 0)
+                    else if (String.Compare(key, 0, "skirt_line_count", 0, 16) == 0)
                     {
                         SetProfileData(skirt_line_count, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "skirt_gap", 0, 9) == 0)
+                    else if (String.Compare(key, 0, "skirt_gap", 0, 9) == 0)
                     {
                         SetProfileData(skirt_gap, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "skirt_minimal_length", 0, 20) == 0)
+                    else if (String.Compare(key, 0, "skirt_minimal_length", 0, 20) == 0)
                     {
                         SetProfileData(skirt_minimal_length, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "fan_full_height", 0, 15) == 0)
+                    else if (String.Compare(key, 0, "fan_full_height", 0, 15) == 0)
                     {
                         SetProfileData(fan_full_height, value, min, max);
                    
                     }
-                    else if (String.Compare(s, 0, "fan_speed_min", 0, 13) == 0)
+                    else if (String.Compare(key, 0, "fan_speed_min", 0, 13) == 0)
                     {
                         SetProfileData(fan_speed, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "fan_speed_max", 0, 13) == 0)
+                    else if (String.Compare(key, 0, "fan_speed_max", 0, 13) == 0)
                     {
                         SetProfileData(fan_speed_max, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "cool_min_feedrate", 0, 17) == 0)
+                    else if (String.Compare(key, 0, "cool_min_feedrate", 0, 17) == 0)
                     {
                         SetProfileData(cool_min_feedrate, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "cool_head_lift", 0, 14) == 0)
+                    else if (String.Compare(key, 0, "cool_head_lift", 0, 14) == 0)
                     {
                         SetProfileData(cool_head_lift, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "solid_top", 0, 9) == 0)
+                    else if (String.Compare(key, 0, "solid_top", 0, 9) == 0)
                     {
                         SetProfileData(solid_top, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "solid_bottom", 0, 12) == 0)
+                    else if (String.Compare(key, 0, "solid_bottom", 0, 12) == 0)
                     {
                         SetProfileData(solid_bottom, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "infill_overlap", 0, 12) == 0)
+                    else if (String.Compare(key, 0, "infill_overlap", 0, 12) == 0)
                     {
                         SetProfileData(fill_overlap, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "infill_pattern", 0, 14) == 0)
+                    else if (String.Compare(key, 0, "infill_pattern", 0, 14) == 0)
                     {
                         SetProfileData(fill_pattern, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "support_type", 0, 12) == 0)
+                    else if (String.Compare(key, 0, "support_type", 0, 12) == 0)
                     {
                         SetProfileData(support_type, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "support_angle", 0, 13) == 0)
+                    else if (String.Compare(key, 0, "support_angle", 0, 13) == 0)
                     {
                         SetProfileData(support_angle, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "support_fill_rate", 0, 17) == 0)
+                    else if (String.Compare(key, 0, "support_fill_rate", 0, 17) == 0)
                     {
                         SetProfileData(support_fill_rate, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "support_xy_distance", 0, 19) == 0)
+                    else if (String.Compare(key, 0, "support_xy_distance", 0, 19) == 0)
                     {
                         SetProfileData(support_xy_distance, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "support_z_distance", 0, 18) == 0)
+                    else if (String.Compare(key, 0, "support_z_distance", 0, 18) == 0)
                     {
                         SetProfileData(support_z_distance, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "support", 0, 7) == 0)
+                    else if (String.Compare(key, 0, "support", 0, 7) == 0)
                     {
                         SetProfileData(support, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "spiralize", 0, 9) == 0)
+                    else if (String.Compare(key, 0, "spiralize", 0, 9) == 0)
                     {
                         SetProfileData(spiralize, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "simple_mode", 0, 11) == 0)
+                    else if (String.Compare(key, 0, "simple_mode", 0, 11) == 0)
                     {
                         SetProfileData(simple_mode, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "brim_line_count", 0, 15) == 0)
+                    else if (String.Compare(key, 0, "brim_line_count", 0, 15) == 0)
                     {
                         SetProfileData(brim_line_count, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "raft_margin", 0, 11) == 0)
+                    else if (String.Compare(key, 0, "raft_margin", 0, 11) == 0)
                     {
                         SetProfileData(raft_margin, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "raft_line_spacing", 0, 17) == 0)
+                    else if (String.Compare(key, 0, "raft_line_spacing", 0, 17) == 0)
                     {
                         SetProfileData(raft_line_spacing, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "raft_base_thickness", 0, 19) == 0)
+                    else if (String.Compare(key, 0, "raft_base_thickness", 0, 19) == 0)
                     {
                         SetProfileData(raft_base_thickness, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "raft_base_linewidth", 0, 19) == 0)
+                    else if (String.Compare(key, 0, "raft_base_linewidth", 0, 19) == 0)
                     {
                         SetProfileData(raft_base_linewidth, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "raft_interface_thickness", 0, 24) == 0)
+                    else if (String.Compare(key, 0, "raft_interface_thickness", 0, 24) == 0)
                     {
                         SetProfileData(raft_interface_thickness, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "raft_interface_linewidth", 0, 24) == 0)
+                    else if (String.Compare(key, 0, "raft_interface_linewidth", 0, 24) == 0)
                     {
                         SetProfileData(raft_interface_linewidth, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "raft_airgap_all", 0, 15) == 0)
+                    else if (String.Compare(key, 0, "raft_airgap_all", 0, 15) == 0)
                     {
                         SetProfileData(raft_airgap_all, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "raft_airgap", 0, 11) == 0)
+                    else if (String.Compare(key, 0, "raft_airgap", 0, 11) == 0)
                     {
                         SetProfileData(raft_airgap, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "raft_surface_layers", 0, 19) == 0)
+                    else if (String.Compare(key, 0, "raft_surface_layers", 0, 19) == 0)
                     {
                         SetProfileData(raft_surface_layers, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "raft_surface_thickness", 0, 22) == 0)
+                    else if (String.Compare(key, 0, "raft_surface_thickness", 0, 22) == 0)
                     {
                         SetProfileData(raft_surface_thickness, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "raft_surface_linewidth", 0, 22) == 0)
+                    else if (String.Compare(key, 0, "raft_surface_linewidth", 0, 22) == 0)
                     {
                         SetProfileData(raft_surface_linewidth, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "raft_inset_offset", 0, 17) == 0)
+                    else if (String.Compare(key, 0, "raft_inset_offset", 0, 17) == 0)
                     {
                         SetProfileData(raft_inset_offset, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "raft_inset", 0, 10) == 0)
+                    else if (String.Compare(key, 0, "raft_inset", 0, 10) == 0)
                     {
                         SetProfileData(raft_inset, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "raft_temperature_control", 0, 24) == 0)
+                    else if (String.Compare(key, 0, "raft_temperature_control", 0, 24) == 0)
                     {
                         SetProfileData(raft_temperature_control, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "raft_incline", 0, 12) == 0)
+                    else if (String.Compare(key, 0, "raft_incline", 0, 12) == 0)
                     {
                         SetProfileData(raft_incline, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "fix_horrible_union_all_type_a", 0, 29) == 0)
+                    else if (String.Compare(key, 0, "fix_horrible_union_all_type_a", 0, 29) == 0)
                     {
                         SetProfileData(fix_horrible_union_all_type_a, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "fix_horrible_union_all_type_b", 0, 29) == 0)
+                    else if (String.Compare(key, 0, "fix_horrible_union_all_type_b", 0, 29) == 0)
                     {
                         SetProfileData(fix_horrible_union_all_type_b, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "fix_horrible_use_open_bits", 0, 26) == 0)
+                    else if (String.Compare(key, 0, "fix_horrible_use_open_bits", 0, 26) == 0)
                     {
                         SetProfileData(fix_horrible_use_open_bits, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "fix_horrible_extensive_stitching", 0, 32) == 0)
+                    else if (String.Compare(key, 0, "fix_horrible_extensive_stitching", 0, 32) == 0)
                     {
                         SetProfileData(fix_horrible_extensive_stitching, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "object_center_x", 0, 15) == 0)
+                    else if (String.Compare(key, 0, "object_center_x", 0, 15) == 0)
                     {
                         SetProfileData(object_center_x, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "object_center_y", 0, 15) == 0)
+                    else if (String.Compare(key, 0, "object_center_y", 0, 15) == 0)
                     {
                         SetProfileData(object_center_y, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "gcode_flavor", 0, 12) == 0)
+                    else if (String.Compare(key, 0, "gcode_flavor", 0, 12) == 0)
                     {
                         SetProfileData(gcode_flavor, value, min, max);
                     }
-                    else if (String.Compare(s, 0, "extruder_amount", 0, 15) == 0)
+                    else if (String.Compare(key, 0, "extruder_amount", 0, 15) == 0)
                     {
                         SetProfileData(extruder_amount, value, min, max);
                     }
